@@ -1,0 +1,266 @@
+namespace BRITEVEX.UI.Rank
+{
+    using Achievement;
+    using TMPro;
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// Fills the player statistics panel from Perloader and AchievementManager each time Show is
+    /// called; nothing is refreshed while the panel stays open.
+    /// </summary>
+    public class StatFrame : MonoBehaviour
+    {
+        [SerializeField] private Image rankImg;
+        [SerializeField] private TextMeshProUGUI nameText;
+        [SerializeField] private Slider sliderExp;
+        [SerializeField] private TextMeshProUGUI nextLevel;
+        [SerializeField] private TextMeshProUGUI rankText;
+        [SerializeField] private TextMeshProUGUI gameWonText;
+        [SerializeField] private TextMeshProUGUI winPerText;
+        [SerializeField] private TextMeshProUGUI monsterKilledText;
+        [SerializeField] private TextMeshProUGUI tourText;
+        [SerializeField] private TextMeshProUGUI totalCoin;
+        [SerializeField] private Sprite[] spritesRank;
+        [SerializeField] private TextMeshProUGUI textStarWorld1;
+        [SerializeField] private TextMeshProUGUI textStarWorld2;
+        [SerializeField] private TextMeshProUGUI textStarWorld3;
+        [SerializeField] private Button btnAchievement;
+        [SerializeField] private Image achievement1;
+        [SerializeField] private Image achievement2;
+        [SerializeField] private Image achievement3;
+        [SerializeField] private Sprite[] achievementSprites;
+
+        public void Show()
+        {
+            // level is 1-based, so level - 1 indexes spritesRank, ExpLevel and NameLevel; each
+            // must hold at least as many entries as the highest level.
+            rankImg.sprite = this.spritesRank[ Perloader.ins.level - 1 ];
+            this.nameText.text = Perloader.ins.Name;
+            // Fill fraction is current experience over the level's threshold, e.g. Exp 150 with
+            // ExpLevel 300 gives a slider value of 0.5.
+            this.sliderExp.value = ( ( float )Perloader.ins.Exp / ( float ) Contans.CONSTANTS.ExpLevel[ Perloader.ins.level - 1 ] );
+            this.nextLevel.text = Contans.CONSTANTS.ExpLevel[ Perloader.ins.level - 1 ].ToString();
+            this.rankText.text = Contans.CONSTANTS.NameLevel[ Perloader.ins.level - 1 ];
+            // Entry 10 of valueReallyAchievement is shown as games won and entry 9 is the divisor
+            // of the win rate.
+            this.gameWonText.text = AchievementManager.ins.valueReallyAchievement[ 10 ].ToString();
+
+            // Both counts must be nonzero so the division never runs on a zero divisor; a player
+            // with no wins also falls through to "0%".
+            if ( AchievementManager.ins.valueReallyAchievement[ 10 ] != 0 && AchievementManager.ins.valueReallyAchievement[ 9 ] != 0 )
+            {
+                // The float result is printed unrounded, e.g. 1 win of 3 games shows as 33.33333%.
+                this.winPerText.text = (float) AchievementManager.ins.valueReallyAchievement[ 10 ] / (float)AchievementManager.ins.valueReallyAchievement[ 9 ] * 100 + "%";
+            }
+            else
+            {
+                this.winPerText.text = "0%";
+            }
+            this.monsterKilledText.text = Perloader.ins.allEnemyKill.ToString();
+            this.tourText.text = "0 of 0";
+            this.totalCoin.text = Perloader.ins.GoldAll.ToString();
+
+            // Stars per mission come from its stored value: 1 gives one star, 2 or 3 give two, 4
+            // gives three, and any other value gives none.
+            var sum = 0;
+            for ( var i = 0; i < Perloader.ins.World1Mission_Normal.Length; i++ )
+            {
+                if ( Perloader.ins.World1Mission_Normal[ i ] == 1 )
+                {
+                    sum += 1;
+                }
+                else if ( Perloader.ins.World1Mission_Normal[ i ] == 2 || Perloader.ins.World1Mission_Normal[ i ] == 3 )
+                {
+                    sum += 2;
+                }
+                else if ( Perloader.ins.World1Mission_Normal[ i ] == 4 )
+                {
+                    sum += 3;
+                }
+            }
+
+            for ( var i = 0; i < Perloader.ins.World1Mission_Hard.Length; i++ )
+            {
+                if ( Perloader.ins.World1Mission_Hard[ i ] == 1 )
+                {
+                    sum += 1;
+                }
+                else if ( Perloader.ins.World1Mission_Hard[ i ] == 2 || Perloader.ins.World1Mission_Hard[ i ] == 3 )
+                {
+                    sum += 2;
+                }
+                else if ( Perloader.ins.World1Mission_Hard[ i ] == 4 )
+                {
+                    sum += 3;
+                }
+            }
+
+            for ( var i = 0; i < Perloader.ins.World1Mission_Crazy.Length; i++ )
+            {
+                if ( Perloader.ins.World1Mission_Crazy[ i ] == 1 )
+                {
+                    sum += 1;
+                }
+                else if ( Perloader.ins.World1Mission_Crazy[ i ] == 2 || Perloader.ins.World1Mission_Crazy[ i ] == 3 )
+                {
+                    sum += 2;
+                }
+                else if ( Perloader.ins.World1Mission_Crazy[ i ] == 4 )
+                {
+                    sum += 3;
+                }
+            }
+            
+            // World 2 uses the same star mapping over its three difficulty arrays.
+            var sum2 = 0;
+            for ( var i = 0; i < Perloader.ins.World2Mission_Normal.Length; i++ )
+            {
+                if ( Perloader.ins.World2Mission_Normal[ i ] == 1 )
+                {
+                    sum2 += 1;
+                }
+                else if ( Perloader.ins.World2Mission_Normal[ i ] == 2 || Perloader.ins.World2Mission_Normal[ i ] == 3 )
+                {
+                    sum2 += 2;
+                }
+                else if ( Perloader.ins.World2Mission_Normal[ i ] == 4 )
+                {
+                    sum2 += 3;
+                }
+            }
+
+            for ( var i = 0; i < Perloader.ins.World2Mission_Hard.Length; i++ )
+            {
+                if ( Perloader.ins.World2Mission_Hard[ i ] == 1 )
+                {
+                    sum2 += 1;
+                }
+                else if ( Perloader.ins.World2Mission_Hard[ i ] == 2 || Perloader.ins.World2Mission_Hard[ i ] == 3 )
+                {
+                    sum2 += 2;
+                }
+                else if ( Perloader.ins.World2Mission_Hard[ i ] == 4 )
+                {
+                    sum2 += 3;
+                }
+            }
+
+            for ( var i = 0; i < Perloader.ins.World2Mission_Crazy.Length; i++ )
+            {
+                if ( Perloader.ins.World2Mission_Crazy[ i ] == 1 )
+                {
+                    sum2 += 1;
+                }
+                else if ( Perloader.ins.World2Mission_Crazy[ i ] == 2 || Perloader.ins.World2Mission_Crazy[ i ] == 3 )
+                {
+                    sum2 += 2;
+                }
+                else if ( Perloader.ins.World2Mission_Crazy[ i ] == 4 )
+                {
+                    sum2 += 3;
+                }
+            }
+            
+            // World 3 uses the same star mapping over its three difficulty arrays.
+            var sum3 = 0;
+            for ( var i = 0; i < Perloader.ins.World3Mission_Normal.Length; i++ )
+            {
+                if ( Perloader.ins.World3Mission_Normal[ i ] == 1 )
+                {
+                    sum3 += 1;
+                }
+                else if ( Perloader.ins.World3Mission_Normal[ i ] == 2 || Perloader.ins.World3Mission_Normal[ i ] == 3 )
+                {
+                    sum3 += 2;
+                }
+                else if ( Perloader.ins.World3Mission_Normal[ i ] == 4 )
+                {
+                    sum3 += 3;
+                }
+            }
+
+            for ( var i = 0; i < Perloader.ins.World3Mission_Hard.Length; i++ )
+            {
+                if ( Perloader.ins.World3Mission_Hard[ i ] == 1 )
+                {
+                    sum3 += 1;
+                }
+                else if ( Perloader.ins.World3Mission_Hard[ i ] == 2 || Perloader.ins.World3Mission_Hard[ i ] == 3 )
+                {
+                    sum3 += 2;
+                }
+                else if ( Perloader.ins.World3Mission_Hard[ i ] == 4 )
+                {
+                    sum3 += 3;
+                }
+            }
+
+            for ( var i = 0; i < Perloader.ins.World3Mission_Crazy.Length; i++ )
+            {
+                if ( Perloader.ins.World3Mission_Crazy[ i ] == 1 )
+                {
+                    sum3 += 1;
+                }
+                else if ( Perloader.ins.World3Mission_Crazy[ i ] == 2 || Perloader.ins.World3Mission_Crazy[ i ] == 3 )
+                {
+                    sum3 += 2;
+                }
+                else if ( Perloader.ins.World3Mission_Crazy[ i ] == 4 )
+                {
+                    sum3 += 3;
+                }
+            }
+            
+            // The total of 90 is fixed text and is not derived from the array lengths.
+            textStarWorld1.text = sum + "/90";
+
+            textStarWorld2.text = sum2 + "/90";
+
+            textStarWorld3.text = sum3 + "/90";
+            // A listener is added on every call, so after showing the panel n times one click runs
+            // OpenAchievement n times.
+            btnAchievement.onClick.AddListener( this.OpenAchievement );
+
+            // The panel is activated before the featured slots are set; a slot hidden on an
+            // earlier call is never reactivated here.
+            this.gameObject.SetActive( true );
+            // A value of 0 marks an empty slot; any other value indexes achievementSprites
+            // directly, so index 0 of that array is never shown.
+            if ( AchievementManager.ins.achievenment3Close[0] == 0 )
+            {
+                achievement1.gameObject.SetActive( false );
+            }
+            else
+            {
+                achievement1.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[0]];
+            }
+            if ( AchievementManager.ins.achievenment3Close[1] == 0 )
+            {
+                achievement2.gameObject.SetActive( false );
+            }
+            else
+            {
+                achievement2.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[1]];
+            }
+            if ( AchievementManager.ins.achievenment3Close[2] == 0 )
+            {
+                achievement3.gameObject.SetActive( false );
+            }
+            else
+            {
+                achievement3.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[2]];
+            }
+
+        }
+
+        /// <summary>
+        /// Opens the shared achievement dialog from the panel's button.
+        /// </summary>
+        private void OpenAchievement()
+        {
+            Debug.Log("TODO:Open Achievement");
+            GameManager.ins.achievementDialog.Show();
+        }
+    }
+}
