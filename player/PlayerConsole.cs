@@ -112,7 +112,7 @@ namespace Player
         }
 
         /// <summary>Prints each active object that shows something: its text, slider or toggle value, that it is a
-        /// button, or where a unit stands.</summary>
+        /// button, where a unit or a following camera stands, or what the Spine sample model plays.</summary>
         public void Look()
         {
             output.WriteLine("--- " + Engine.ActiveScene + " ---");
@@ -133,14 +133,15 @@ namespace Player
                     case Toggle t: shown.Add(t.isOn ? "[x]" : "[ ]"); break;
                     case Button bt: shown.Add(bt.IsInteractable() ? "[button]" : "[button, off]"); break;
                     case Dropdown dd: shown.Add("dropdown " + (dd.options.Count > dd.value ? dd.options[dd.value].text : "")); break;
+                    case Spine.Unity.Examples.SpineboyBeginnerModel m: shown.Add(m.state + (m.facingLeft ? " facing left" : " facing right") + ", shots " + m.shotsFired); break;
                     default:
                         var p = c.GetType().GetProperty("text", typeof(string));
                         if (p != null && c is Graphic or Selectable && p.GetValue(c) is string text && text.Length > 0) shown.Add("\"" + text.Replace("\n", " ") + "\"");
                         break;
                 }
             }
-            // A unit in the world (tagged Player or Enemy) shows where it stands.
-            if (go.CompareTag("Player") || go.CompareTag("Enemy"))
+            // A unit in the world (tagged Player or Enemy) and a following camera show where they stand.
+            if (go.CompareTag("Player") || go.CompareTag("Enemy") || go.GetComponent<Spine.Unity.Examples.ConstrainedCamera>() != null)
                 shown.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "at {0:0.0}, {1:0.0}", go.transform.position.x, go.transform.position.y));
             bool screen = go.GetComponent<BRITEVEX.UISystem.UISystemScreen>() != null;
             if (screen) output.WriteLine(new string(' ', 2 * depth) + "[" + go.name + "]");

@@ -113,7 +113,7 @@ namespace Player
         static void BuildSpineSample()
         {
             Camera();
-            var boy = new GameObject("Spineboy");
+            var boy = new GameObject("Spineboy") { tag = "Player" };
             boy.AddComponent<SkeletonAnimation>();
             var input = boy.AddComponent<SpineboyBeginnerInput>();
             input.model = boy.AddComponent<SpineboyBeginnerModel>();

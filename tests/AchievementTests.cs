@@ -100,6 +100,7 @@ namespace Tests
             // Midnight passes while the game runs: the next opening shows the new day's set.
             Game.Tap("dailyQuestDialog/btnBack");
             Perloader.ins.oldDay = Yesterday;
+            UnityEngine.Random.InitState(2);
             Game.Tap("btnDailyQuest");
             Assert.NotEqual(today, Quests.numberDialyQuestToday);
             for (int i = 0; i < 5; i++) Assert.Equal(Quests.listDailyQuest[Quests.numberDialyQuestToday[i]].description, Text("dailyQuestItem" + (i + 1) + "/descriptionTxt"));

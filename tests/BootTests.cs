@@ -85,8 +85,8 @@ namespace Tests
         {
             Game.Menu();
             Game.Tap("btnSetting");
-            Game.Find<Slider>("sliderBG").value = -20f;
-            Game.Find<Slider>("sliderFX").value = -35f;
+            Game.Console.Run("type sliderBG -20");
+            Game.Console.Run("type sliderFX -35");
             Assert.True(Player.Scenes.MasterMixer.GetFloat("BackGroundVol", out float bg) && bg == -20f);
             Game.Restart();
             Assert.True(Player.Scenes.MasterMixer.GetFloat("SFXVol", out float fx) && fx == -35f);

@@ -92,6 +92,8 @@ namespace Tests
             Assert.Equal(CONSTANTS.Difficulty.Hard, LevelManager.ins.diff);
             Assert.Equal(new[] { "starOff", "starOff", "starOff" }, Stars(Cell(1, 1)));
             Assert.True(Lit(1, 1));
+            Game.Tap("world1/cell2");
+            Assert.False(Game.Active("playGameDialog"));
             Assert.Empty(Engine.Exceptions);
         }
 

@@ -154,6 +154,8 @@ namespace Tests
             Assert.InRange(cam.position.x, 0.5f, boy.transform.position.x);
             Engine.Run(2f);
             Assert.InRange(cam.position.x, 7.5f, 8f);
+            Game.Console.Look();
+            Assert.Matches(@"Main Camera: at 8\.0, 1\.0\s+Spineboy: Running facing right, shots 0 at 2\d\.\d, 0\.0", Game.Log.ToString());
             Game.Console.Run("let RightArrow");
             Game.Console.Run("key Space");
             Assert.Equal(SpineBeginnerBodyState.Jumping, boy.state);

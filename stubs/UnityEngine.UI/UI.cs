@@ -155,6 +155,8 @@ namespace UnityEngine.UI
         }
         public float normalizedValue { get => maxValue == minValue ? 0 : (val - minValue) / (maxValue - minValue); set => this.value = minValue + value * (maxValue - minValue); }
         public void SetValueWithoutNotify(float v) { val = Mathf.Clamp(v, minValue, maxValue); }
+        /// <summary>Sets the value as a drag does (the start's `type`).</summary>
+        public void Type(string v) { value = float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
         public RectTransform fillRect { get; set; }
         public RectTransform handleRect { get; set; }
     }

@@ -84,7 +84,8 @@ namespace UnityEngine
 
         void OnEnable() => Enter(EntryState ?? DefaultState);
 
-        void Update()
+        /// <summary>Run by the frame loop after every script's Update, before LateUpdate, as Unity evaluates Animators.</summary>
+        void Evaluate()
         {
             string s = CurrentState;
             elapsed += Time.deltaTime * speed;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's runtime: the frame loop (Awake/OnEnable/Start/FixedUpdate/Update/
-// coroutines/Invoke/LateUpdate/end of frame/OnDisable/OnDestroy in Unity's order), scenes built by
+// coroutines/Invoke/Animators/LateUpdate/end of frame/OnDisable/OnDestroy in Unity's order), scenes built by
 // registered builders, prefabs for Resources.Load, Instantiate and Destroy, and the filling of
 // serialized references left null with blank placeholders (as a saved scene would hold them).
 // Frames advance by a fixed step so runs repeat exactly.
@@ -34,7 +34,7 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         /// <summary>Work done once per fixed step after FixedUpdate (the physics stand-in).</summary>
         public static event Action FixedStep;
-        /// <summary>Work done each frame before Update (input, animator timers).</summary>
+        /// <summary>Work done each frame before Update (input, queued callbacks).</summary>
         public static event Action FrameStart;
         public static event Action FrameEnd;
         static readonly object NextFrame = new object();
@@ -143,6 +143,8 @@ namespace UnityEngine
                 foreach (var mb in behaviours.ToArray()) if (mb.live) CallLifecycle(mb, "Update");
                 RunCoroutines(Phase.Update);
                 RunInvokes();
+                RunStarts();
+                foreach (var mb in behaviours.ToArray()) if (mb.live && mb is Animator) CallLifecycle(mb, "Evaluate");
                 RunStarts();
                 foreach (var mb in behaviours.ToArray()) if (mb.live) CallLifecycle(mb, "LateUpdate");
                 RunCoroutines(Phase.EndOfFrame);

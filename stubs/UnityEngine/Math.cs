@@ -223,8 +223,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        // Seeded so runs repeat exactly; a test may reseed through InitState.
-        static System.Random rng = new System.Random(12345);
+        // Seeded differently on each start, as Unity does; a test may reseed through InitState.
+        static System.Random rng = new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
