@@ -96,6 +96,15 @@ namespace Tests
         }
 
         [Fact]
+        public void BrowsingBackToAWorldLightsOnlyItsNextMap()
+        {
+            OpenMap(() => { for (int i = 0; i < 10; i++) Perloader.ins.World1Mission_Normal[i] = Perloader.ins.World2Mission_Normal[i] = 1; Perloader.ins.World3Mission_Normal[0] = 1; });
+            Assert.True(Lit(3, 2) && !Lit(3, 1));
+            foreach (var btn in new[] { "backBtn", "backBtn", "nextBtn", "nextBtn" }) Game.Tap(btn);
+            Assert.True(Lit(3, 2) && !Lit(3, 1));
+        }
+
+        [Fact]
         public void PickingAMapShowsItsTitleMissionsAndStars()
         {
             OpenMap(() => Perloader.ins.World1Mission_Normal[0] = 3);

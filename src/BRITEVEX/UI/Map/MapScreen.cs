@@ -1147,6 +1147,7 @@ namespace BRITEVEX.UI.Map
                         }
                         else
                         {
+                            cellMapsWorld2[0].OffLight();
                             cellMapsWorld2[1].OpenLight();
                         }
                     }
@@ -1259,6 +1260,7 @@ namespace BRITEVEX.UI.Map
                         }
                         else
                         {
+                            cellMapsWorld3[0].OffLight();
                             cellMapsWorld3[1].OpenLight();
                         }
                     }
@@ -1371,6 +1373,7 @@ namespace BRITEVEX.UI.Map
                         }
                         else
                         {
+                            cellMapsWorld4[0].OffLight();
                             cellMapsWorld4[1].OpenLight();
                         }
                     }
