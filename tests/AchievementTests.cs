@@ -76,7 +76,7 @@ namespace Tests
             Game.Tap("Master Hunter/btnClaim");
             Assert.Equal(boosters[2] + 3, Perloader.ins.CountBooster[2]);
             Assert.Equal(boosters[5], Perloader.ins.CountBooster[5]);
-            Assert.Equal(new[] { 6, 5, 29 }, Achievements.achievenment3Close);
+            Assert.Equal(new[] { 7, 6, 30 }, Achievements.achievenment3Close);
             Assert.Empty(Engine.Exceptions);
         }
 
@@ -174,6 +174,27 @@ namespace Tests
         }
 
         [Fact]
+        public void TheStatsTabShowsEachLastClaimedAchievementTheFirstIncluded()
+        {
+            Game.Menu();
+            Achievements.valueReallyAchievement[0] = 100;
+            Achievements.valueReallyAchievement[29] = 3;
+            Game.Tap("btnRank");
+            Game.Tap("toogleStats");
+            Assert.False(Game.Active("statsFrame/achievement1"));
+            Game.Tap("rankStatsDialog/btnBack");
+            Game.Tap("btnAchievement");
+            Game.Tap("The Terminator I/btnClaim");
+            Game.Tap("The Climb/btnClaim");
+            Game.Tap("achievementDialog/btnBack");
+            Game.Tap("btnRank");
+            Game.Tap("toogleRank");
+            Game.Tap("toogleStats");
+            Assert.Equal(new[] { "achievementSprites29", "achievementSprites0" }, new[] { "achievement1", "achievement2" }.Select(a => Game.Find<Image>("statsFrame/" + a).sprite.name));
+            Assert.False(Game.Active("statsFrame/achievement3"));
+        }
+
+        [Fact]
         public void AchievementsAndTodaysQuestsAreAsTheyWereAfterARestart()
         {
             Game.Menu();
@@ -192,7 +213,7 @@ namespace Tests
             Game.Restart();
             Assert.Equal(1, Achievements.levelAchievement[29]);
             Assert.Equal(3, Achievements.valueReallyAchievement[29]);
-            Assert.Equal(29, Achievements.achievenment3Close[0]);
+            Assert.Equal(30, Achievements.achievenment3Close[0]);
             Assert.Equal(DateTime.Today.Day, Perloader.ins.oldDay);
             Game.Tap("btnDailyQuest");
             Assert.Equal(today, Quests.numberDialyQuestToday);

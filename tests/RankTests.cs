@@ -93,7 +93,7 @@ namespace Tests
             p.World1Mission_Normal[0] = 4; p.World1Mission_Hard[1] = 2; p.World2Mission_Crazy[2] = 1;
             AchievementManager.ins.valueReallyAchievement[9] = 4;
             AchievementManager.ins.valueReallyAchievement[10] = 1;
-            AchievementManager.ins.achievenment3Close = new[] { 3, 0, 7 };
+            AchievementManager.ins.achievenment3Close = new[] { 4, 0, 8 };
             Game.Tap("btnRank");
             Game.Tap("toogleStats");
             Assert.False(Game.Active("rankFrame"));

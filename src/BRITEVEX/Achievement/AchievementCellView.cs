@@ -167,10 +167,10 @@ namespace BRITEVEX.Achievement
             Perloader.ins.Exp += numberExp;
             Perloader.ins.ExpAll += numberExp;
             // Shifts the list of the three most recently claimed achievements down one place,
-            // oldest dropped, newest at slot 0.
+            // oldest dropped, newest at slot 0. The index is stored plus 1, so 0 stays an empty slot.
             AchievementManager.ins.achievenment3Close[2] =  AchievementManager.ins.achievenment3Close[1];
             AchievementManager.ins.achievenment3Close[1] =  AchievementManager.ins.achievenment3Close[0];
-            AchievementManager.ins.achievenment3Close[0] =  index;
+            AchievementManager.ins.achievenment3Close[0] =  index + 1;
             SoundScripts.ins.PlayOneShootClaim();
             SetData(holdAchievement,index);
         }

@@ -222,18 +222,18 @@ namespace BRITEVEX.UI.Rank
             // OpenAchievement n times.
             btnAchievement.onClick.AddListener( this.OpenAchievement );
 
-            // The panel is activated before the featured slots are set; a slot hidden on an
-            // earlier call is never reactivated here.
+            // The panel is activated before the featured slots are set; a slot with an entry is
+            // shown again even if an earlier call hid it.
             this.gameObject.SetActive( true );
-            // A value of 0 marks an empty slot; any other value indexes achievementSprites
-            // directly, so index 0 of that array is never shown.
+            // A value of 0 marks an empty slot; any other value is the achievement's index plus 1.
             if ( AchievementManager.ins.achievenment3Close[0] == 0 )
             {
                 achievement1.gameObject.SetActive( false );
             }
             else
             {
-                achievement1.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[0]];
+                achievement1.gameObject.SetActive( true );
+                achievement1.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[0] - 1];
             }
             if ( AchievementManager.ins.achievenment3Close[1] == 0 )
             {
@@ -241,7 +241,8 @@ namespace BRITEVEX.UI.Rank
             }
             else
             {
-                achievement2.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[1]];
+                achievement2.gameObject.SetActive( true );
+                achievement2.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[1] - 1];
             }
             if ( AchievementManager.ins.achievenment3Close[2] == 0 )
             {
@@ -249,7 +250,8 @@ namespace BRITEVEX.UI.Rank
             }
             else
             {
-                achievement3.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[2]];
+                achievement3.gameObject.SetActive( true );
+                achievement3.sprite = achievementSprites[AchievementManager.ins.achievenment3Close[2] - 1];
             }
 
         }
