@@ -316,7 +316,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FarmineThrowsKnivesAndHardAndCrazyRaiseTheEnemyLevels()
+        public void FarmineThrowsKnivesWinsPostingHerAvatarAndHardAndCrazyRaiseTheEnemyLevels()
         {
             Battle(hero: 1, diff: CONSTANTS.Difficulty.Hard, player: p => p.SkillLevelHero2[2] = 5);
             Assert.IsType<UnitFamineObject>(Hero);
@@ -335,6 +335,9 @@ namespace Tests
             Engine.Run(3f);
             Assert.True(bm.isWin);
             Assert.Equal(4, Perloader.ins.World1Mission_Hard[0]);
+            Engine.Run(0.1f);
+            var leaders = FirebaseDatabase.DefaultInstance.GetReference("Leaders").GetValueAsync().Result;
+            Assert.Equal(2, System.Convert.ToInt32(leaders.Children.Single(c => (string)c.Child("name").Value == Perloader.ins.Name).Child("heroimg").Value));
 
             Battle(hero: 1, diff: CONSTANTS.Difficulty.Crazy);
             Until(() => Alive.Count > 0);

@@ -121,7 +121,7 @@ namespace BRITEVEX.UI.InGame
 
             // Leaderboard totals are pushed after GoldAll is updated, so the gold board gets the
             // new total.
-            FireBaseManager.ins.AddScoreToLeaders(Perloader.ins.Name, Perloader.ins.ExpAll, 1);
+            FireBaseManager.ins.AddScoreToLeaders(Perloader.ins.Name, Perloader.ins.ExpAll, Perloader.ins.indexHero + 1);
             FireBaseManager.ins.AddGoldToLeaders(Perloader.ins.Name, Perloader.ins.GoldAll);
             // Marks review after the tenth global level, which is world 1 map 10.
             if (indexLv == 10)
