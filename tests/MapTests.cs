@@ -134,6 +134,7 @@ namespace Tests
             Assert.Equal("1", Text("booster0/count"));
             Assert.True(Game.Active("booster0/circle"));
             Game.Tap("booster5");
+            Assert.Equal("A critical hit every 5 combo hits", Text("desText"));
             Game.Tap("btnBuy");
             Assert.Equal(42, Perloader.ins.Gem);
             Assert.Equal(1, Perloader.ins.CountBooster[5]);
