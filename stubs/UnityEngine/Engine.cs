@@ -2,7 +2,7 @@
 // coroutines/Invoke/Animators/LateUpdate/end of frame/OnDisable/OnDestroy in Unity's order), scenes built by
 // registered builders, prefabs for Resources.Load, Instantiate and Destroy, and the filling of
 // serialized references left null with blank placeholders (as a saved scene would hold them).
-// Frames advance by a fixed step so runs repeat exactly.
+// Frames advance by a fixed step; Random is seeded anew on each start, as in Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
