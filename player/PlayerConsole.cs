@@ -140,8 +140,9 @@ namespace Player
                         break;
                 }
             }
-            // A unit in the world (tagged Player or Enemy) and a following camera show where they stand.
-            if (go.CompareTag("Player") || go.CompareTag("Enemy") || go.GetComponent<Spine.Unity.Examples.ConstrainedCamera>() != null)
+            // A unit in the world (tagged Player or Enemy), the ad chest and a following camera show where they stand.
+            if (go.CompareTag("Player") || go.CompareTag("Enemy") || go.GetComponent<BRITEVEX.Battle.NativeAdsScript>() != null
+                || go.GetComponent<Spine.Unity.Examples.ConstrainedCamera>() != null)
                 shown.Add(string.Format(System.Globalization.CultureInfo.InvariantCulture, "at {0:0.0}, {1:0.0}", go.transform.position.x, go.transform.position.y));
             bool screen = go.GetComponent<BRITEVEX.UISystem.UISystemScreen>() != null;
             if (screen) output.WriteLine(new string(' ', 2 * depth) + "[" + go.name + "]");

@@ -437,6 +437,19 @@ namespace Player
                 Child<Animator>(gate, "anim").DefaultState = "Close";
                 return gate;
             }));
+            // The ad chest: hit, it opens and shows a rewarded video; it closes and hides once the reward has dropped.
+            Engine.RegisterResource(CONSTANTS.PathNativeAds, () => Engine.Prefab(() =>
+            {
+                var chest = new GameObject("NativeAds") { layer = LayerMask.NameToLayer("AdsNative") };
+                Box(chest, 1.2f, 1.2f);
+                chest.GetComponent<BoxCollider2D>().isTrigger = true;
+                var ads = chest.AddComponent<NativeAdsScript>();
+                Set(ads, "audioOpen", chest.AddComponent<AudioSource>());
+                var anim = Anim(chest, "Open:Open", "Open>;Idle+Open>Open", "", "Close>2.5");
+                anim.Hides.Add("Close");
+                Set(ads, "anim", anim);
+                return chest;
+            }));
             Projectile("ShotGun", go =>
             {
                 go.GetComponent<Rigidbody2D>().mass = 0.25f;

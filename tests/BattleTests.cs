@@ -78,6 +78,18 @@ namespace Tests
         }
 
         static Animator HeroAnim => Hero.GetComponentInChildren<Animator>();
+        static NativeAdsScript Chest => UnityEngine.Object.FindObjectOfType<NativeAdsScript>();
+
+        /// <summary>Walks up to the ad chest and hits it, then waits while it pays and closes.</summary>
+        static void OpenChest(NativeAdsScript chest)
+        {
+            Run("press btnRight");
+            for (int i = 0; i < 200 && chest.transform.position.x - Hero.transform.position.x > 0.8f; i++) Engine.Run(0.05f);
+            Run("release btnRight");
+            Run("key L");
+            Engine.Run(3f);
+            Assert.False(chest.gameObject.activeSelf);
+        }
 
         [Fact]
         public void MeleeJumpAttackGunAndDashHurtEnemiesThatDieAndDropCoins()
@@ -518,6 +530,24 @@ namespace Tests
         }
 
         [Fact]
+        public void TheAdChestGivesAHeroUnderHalfHealthAPickupThatHealsFifteenPercent()
+        {
+            Battle();
+            Fight(until: () => { Hero.currenthitPoint = Hero.maxhitPoint * 0.3f; return Chest != null; });
+            OpenChest(Chest);
+            Assert.True(Hero.currenthitPoint >= Hero.maxhitPoint * 0.4f, Hero.currenthitPoint + " of " + Hero.maxhitPoint);
+            // The pool hands the chest's pickup back for the next drop, which heals as a plain item again.
+            foreach (var e in Alive) e.gameObject.SetActive(false);
+            Hero.currenthitPoint = Hero.maxhitPoint * 0.3f;
+            var item = bm.CreateHealth().GetComponent<HealthScripts>();
+            item.transform.position = Hero.transform.position + Vector3.up;
+            item.OnAddForce(5f);
+            Engine.Run(2f);
+            Assert.Equal(0.1f + Get<int[]>(Hero, "valueSkill")[14] / 100f, Hero.currenthitPoint / Hero.maxhitPoint - 0.3f, 3);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void World1Map1IsPlayedFromTheFirstWaveToTheWinPanel()
         {
             Battle();
@@ -526,7 +556,15 @@ namespace Tests
             Assert.IsType<UnitHeroObject>(Hero);
             Assert.True(Hero.isAlive);
             var waves = new List<int>();
-            Fight(until: () => { int w = Get<int>(bm, "currentWave"); if (!waves.Contains(w)) waves.Add(w); return false; });
+            bool Wave() { int w = Get<int>(bm, "currentWave"); if (!waves.Contains(w)) waves.Add(w); return false; }
+            Fight(until: () => Wave() || Chest != null);
+            // The first checkpoint cleared, the ad chest stands in the next area; a healthy hero gets coins.
+            var chest = Chest;
+            int coin = bm.coin;
+            Assert.Equal(Vector3.zero, chest.transform.position - new Vector3(5f, -1.32f, 0f));
+            OpenChest(chest);
+            Assert.True(bm.coin >= coin + 100, bm.coin + " after " + coin);
+            Fight(until: Wave);
             Engine.Run(3f);
             Assert.Equal(new[] { 1, 2, 3 }, waves);
             Assert.True(bm.isWin);

@@ -129,6 +129,7 @@ namespace Tests
             Game.Tap("cell1");
             Game.Tap("booster0");
             Assert.Equal("Health", Text("nameText"));
+            Assert.Equal("Tap in battle to heal 20% health", Text("desText"));
             Game.Tap("btnBuy");
             Assert.Equal(700, Perloader.ins.Gold);
             Assert.Equal(1, Perloader.ins.CountBooster[0]);

@@ -160,6 +160,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AFreshPlayerGetsTheTutorialBeforeTheArenaSpawnsThenTheHeroMoves()
+        {
+            Game.Menu();
+            Game.Tap("btnNow");
+            Game.Tap("tourScreen/btnPlay");
+            Game.Tap("playTourDialog/btnPlay");
+            Engine.Run(3f);
+            Assert.True(Game.Active("tutorialInGame"));
+            Assert.Empty(Alive);
+            Game.Tap("skipBtn");
+            Assert.False(Game.Active("tutorialInGame"));
+            Game.Console.Run("press btnRight");
+            Engine.Run(1f);
+            Game.Console.Run("release btnRight");
+            Assert.True(BattleManager.ins.heroPlayer.transform.position.x > 1f);
+            Assert.NotEmpty(Alive);
+            Game.Restart();
+            Assert.Equal(1, Perloader.ins.Tutorials[2]);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void EachBossComesAtItsArenaLevelAndTheLastStartsTheCycleAgain()
         {
             var arena = Arena();

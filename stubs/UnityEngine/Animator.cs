@@ -4,7 +4,7 @@
 // (SendMessage) halfway through a state, from the table Events that the start gives per prefab.
 // Where the controller's names differ, Transitions maps a parameter to the state it enters (an integer
 // as "Name=value", a bool set false as "Name=False", from one state only as "State+Name"; "" enters
-// none) and Tags gives a state its tag.
+// none), Tags gives a state its tag, and a state in Hides turns its object off when it ends.
 using System;
 using System.Collections.Generic;
 
@@ -40,6 +40,8 @@ namespace UnityEngine
         public Dictionary<string, string[]> Events = new Dictionary<string, string[]>();
         /// <summary>State name -> its length in seconds, where it differs from StateLength.</summary>
         public Dictionary<string, float> Lengths = new Dictionary<string, float>();
+        /// <summary>States whose clip turns the object off at its end (an IsActive curve).</summary>
+        public HashSet<string> Hides = new HashSet<string>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
@@ -96,7 +98,11 @@ namespace UnityEngine
                 if (Events.TryGetValue(s, out var names))
                     foreach (var n in names) gameObject.SendMessage(n, null, SendMessageOptions.DontRequireReceiver);
             }
-            if (state != null && state == s && state != DefaultState && elapsed >= len) Enter(DefaultState);
+            if (state != null && state == s && state != DefaultState && elapsed >= len)
+            {
+                Enter(DefaultState);
+                if (Hides.Contains(s)) gameObject.SetActive(false);
+            }
         }
     }
 }

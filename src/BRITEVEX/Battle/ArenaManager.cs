@@ -119,6 +119,7 @@ namespace BRITEVEX.Battle
             // because each boss is spawned only once per cycle.
             SpawnFirstEnemy();
             IsCanUseHPRage();
+            WaitForTutorial();
             isPlay = true;
             isHeroReady = true;
             // Keeps the rank image in step with later rank-ups, not just the one drawn at start.
@@ -203,7 +204,7 @@ namespace BRITEVEX.Battle
                 comboEnemy = 0;
                 OffComboKill();
             }
-            if (!isSpawn) return;
+            if (IsSpawnHeld()) return;
             if (isWaveActive)
             {
                 if (isStopDoAnyThing) return;

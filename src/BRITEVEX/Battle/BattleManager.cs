@@ -223,16 +223,35 @@ namespace BRITEVEX.Battle
             CountBoosterUsed();
             coinText.text = coin.ToString();
 
-            // Spawning waits for the in-game tutorial, and the hero ignores input until it is done.
+            WaitForTutorial();
+            StartWave();
+            isPlay = true;
+            isHeroReady = true;
+            Perloader.ins.OnRankUp.AddListener(ImageRank);
+        }
+
+        /// <summary>
+        /// Spawning waits for the in-game tutorial, and the hero ignores input until it is done.
+        /// </summary>
+        protected void WaitForTutorial()
+        {
             if (Perloader.ins.Tutorials[2] == 0)
             {
                 isSpawn = false;
                 tutorialInGame.Show();
             }
-            StartWave();
-            isPlay = true;
-            isHeroReady = true;
-            Perloader.ins.OnRankUp.AddListener(ImageRank);
+        }
+
+        /// <summary>
+        /// True while the in-game tutorial holds spawning; once it is done, spawning starts.
+        /// </summary>
+        protected bool IsSpawnHeld()
+        {
+            if (!isSpawn && Perloader.ins.Tutorials[2] != 0)
+            {
+                isSpawn = true;
+            }
+            return !isSpawn;
         }
 
         private void OnDestroy()
@@ -269,12 +288,8 @@ namespace BRITEVEX.Battle
                 freezeEffect.SetActive(false);
             }
 
-            if (!isSpawn)
-            {
-                if (Perloader.ins.Tutorials[2] == 0)
-                    return;
-                isSpawn = true;
-            }
+            if (IsSpawnHeld())
+                return;
             if (isWaveActive)
             {
                 if (isStopDoAnyThing)
@@ -377,6 +392,13 @@ namespace BRITEVEX.Battle
                 gateAnim2.SetTrigger("Open");
             }
             cameraManager.SetClampX(WaveCenter(currentWave), WaveCenter(currentWave + 1));
+            if (currentWave == 1)
+            {
+                // The ad chest stands once in the second area: health when the hero is under half.
+                var nativeAds = SpawnPrefab(CONSTANTS.PathNativeAds).GetComponent<NativeAdsScript>();
+                nativeAds.transform.position = new Vector3(WaveCenter(currentWave + 1), HERO_Y_WAR, 0f);
+                nativeAds.Show(heroPlayer.currenthitPoint < heroPlayer.maxhitPoint / 2f);
+            }
             isWaitNextWave = true;
         }
 

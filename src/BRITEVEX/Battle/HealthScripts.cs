@@ -21,6 +21,7 @@ namespace BRITEVEX.Battle {
         public void OnAddForce(float time) {
             rigid.AddForce(new Vector2(0, 7), ForceMode2D.Impulse);
             lifetime = time;
+            isHealthAdNative = false;
         }
         public void OnAddForce(float time, int percent) {
             rigid.AddForce(new Vector2(0, 7), ForceMode2D.Impulse);
