@@ -13,7 +13,7 @@ using static Player.Scenes;
 
 namespace Tests
 {
-    public class BattleTests
+    public partial class BattleTests
     {
         static BattleManager bm => BattleManager.ins;
         static UnitHeroObject Hero => bm.heroPlayer;
