@@ -61,9 +61,12 @@ public static class Extensions
 		}
 	}
 
+	/// <summary>
+	/// True when the enumerator yields an element; it moves the enumerator onto that element.
+	/// </summary>
 	public static bool IsAny<T>(this IEnumerator<T> data)
 	{
-		return data != null;
+		return data != null && data.MoveNext();
 	}
 
     /// <summary>

@@ -17,7 +17,10 @@ namespace Tests
         static string Text(string name) => Game.Find<TextMeshProUGUI>(name).text;
         static Button Claim(string row) => Game.Find<Button>(row + "/btnClaim");
         static DailyQuestItem Quest(int slot) => Game.Find<DailyQuestItem>("dailyQuestItem" + slot);
-        static int Yesterday => DateTime.Today.AddDays(-1).Day;
+        /// <summary>A date as the daily quests store it in oldDay.</summary>
+        static int Date(DateTime day) => day.Year * 1000 + day.DayOfYear;
+        static int Today => Date(DateTime.Today);
+        static int Yesterday => Date(DateTime.Today.AddDays(-1));
 
         /// <summary>Gives each of today's first four quests its full progress.</summary>
         static void FinishFour()
@@ -70,12 +73,12 @@ namespace Tests
             Game.Tap("Don't play with Explosies/btnClaim");
             Assert.Equal(gold + 600, Perloader.ins.Gold);
             Assert.Equal(600, Perloader.ins.GoldAll);
-            // Master Hunter's second tier pays its first reward (Damage) and shows Critical as the third.
+            // Master Hunter's second tier pays both its rewards: Damage, and Critical shown as the third.
             Assert.Equal("CriticalIcon", Game.Find<Image>("Master Hunter/remun3/remun3Img").sprite.name);
             Assert.Equal("DamageIcon", Game.Find<Image>("Master Hunter/remun2Img").sprite.name);
             Game.Tap("Master Hunter/btnClaim");
             Assert.Equal(boosters[2] + 3, Perloader.ins.CountBooster[2]);
-            Assert.Equal(boosters[5], Perloader.ins.CountBooster[5]);
+            Assert.Equal(boosters[5] + 3, Perloader.ins.CountBooster[5]);
             Assert.Equal(new[] { 7, 6, 30 }, Achievements.achievenment3Close);
             Assert.Empty(Engine.Exceptions);
         }
@@ -87,7 +90,7 @@ namespace Tests
             UnityEngine.Random.InitState(1);
             Perloader.ins.oldDay = Yesterday;
             Game.Tap("btnDailyQuest");
-            Assert.Equal(DateTime.Today.Day, Perloader.ins.oldDay);
+            Assert.Equal(Today, Perloader.ins.oldDay);
             int[] today = (int[])Quests.numberDialyQuestToday.Clone();
             Assert.Equal(26, today[4]);
             for (int i = 0; i < 5; i++) Assert.Equal(Quests.listDailyQuest[today[i]].description, Text("dailyQuestItem" + (i + 1) + "/descriptionTxt"));
@@ -215,7 +218,7 @@ namespace Tests
             Assert.Equal(1, Achievements.levelAchievement[29]);
             Assert.Equal(3, Achievements.valueReallyAchievement[29]);
             Assert.Equal(30, Achievements.achievenment3Close[0]);
-            Assert.Equal(DateTime.Today.Day, Perloader.ins.oldDay);
+            Assert.Equal(Today, Perloader.ins.oldDay);
             Game.Tap("btnDailyQuest");
             Assert.Equal(today, Quests.numberDialyQuestToday);
             Assert.Equal(progress, Quests.valueReallyDialyQuest);

@@ -96,6 +96,7 @@ namespace Tests
         public void TypedCheckpointsBecomeTheLevelsSpawnList()
         {
             MapTyped("");
+            Game.Tap("applyMap/btnApply");
             var level = LevelManager.ins.level.spawnLevel;
             Assert.Equal(3, level.Count);
             var cp1 = level[0].spawnCheckPoint;

@@ -83,8 +83,7 @@ namespace BRITEVEX.Achievement
             achievementDesTxt.text = data.description + data.number[levelAchi] + data.description2;
             achievementValueTxt.text = AchievementManager.ins.valueReallyAchievement[dataIndex] + "/" +
                                        data.number[levelAchi];
-            // The first reward item drives the claim; only a second item is shown here and it is
-            // never granted in OnClaim.
+            // The first reward item is shown in remun2; OnClaim pays every item of the level.
             typeBonus = data.achivements[levelAchi].lsAchievementItem[0].type;
             numberBonus = data.achivements[levelAchi].lsAchievementItem[0].number;
             numberExp = data.exp[levelAchi];
@@ -119,49 +118,55 @@ namespace BRITEVEX.Achievement
 
             Debug.Log("Nhan Phan Thuong");
             AchievementManager.ins.levelAchievement[index]++;
-            // Coin is added to both the current and the lifetime total; Gem goes to the current
-            // total only.
-            if (typeBonus == TypeAchievement.Coin)
+            // Every reward of the claimed level is paid: the first as shown in remun2, a second in remun3.
+            foreach (var item in holdAchievement.achivements[AchievementManager.ins.levelAchievement[index] - 1].lsAchievementItem)
             {
-                Perloader.ins.Gold += numberBonus;
-                Perloader.ins.GoldAll += numberBonus;
-            }
-            else if(typeBonus == TypeAchievement.Gem)
-            {
-                Perloader.ins.Gem += numberBonus;
+                typeBonus = item.type;
+                numberBonus = item.number;
+                // Coin is added to both the current and the lifetime total; Gem goes to the current
+                // total only.
+                if (typeBonus == TypeAchievement.Coin)
+                {
+                    Perloader.ins.Gold += numberBonus;
+                    Perloader.ins.GoldAll += numberBonus;
+                }
+                else if(typeBonus == TypeAchievement.Gem)
+                {
+                    Perloader.ins.Gem += numberBonus;
                 
-            }
-            else if (typeBonus == TypeAchievement.Critical)
-            {
-                // Booster rewards index CountBooster by the Types enum value, so that array's
-                // order must match Types.
-                Perloader.ins.CountBooster[(int)Types.Crit] += numberBonus;
+                }
+                else if (typeBonus == TypeAchievement.Critical)
+                {
+                    // Booster rewards index CountBooster by the Types enum value, so that array's
+                    // order must match Types.
+                    Perloader.ins.CountBooster[(int)Types.Crit] += numberBonus;
 
-            }
-            else if (typeBonus == TypeAchievement.Damage)
-            {
-                Perloader.ins.CountBooster[(int)Types.Damage] += numberBonus;
+                }
+                else if (typeBonus == TypeAchievement.Damage)
+                {
+                    Perloader.ins.CountBooster[(int)Types.Damage] += numberBonus;
 
-            }
-            else if (typeBonus == TypeAchievement.Hp)
-            {
-                Perloader.ins.CountBooster[(int)Types.Health] += numberBonus;
+                }
+                else if (typeBonus == TypeAchievement.Hp)
+                {
+                    Perloader.ins.CountBooster[(int)Types.Health] += numberBonus;
 
-            }
-            else if (typeBonus == TypeAchievement.Magnet)
-            {
-                Perloader.ins.CountBooster[(int)Types.Magnet] += numberBonus;
+                }
+                else if (typeBonus == TypeAchievement.Magnet)
+                {
+                    Perloader.ins.CountBooster[(int)Types.Magnet] += numberBonus;
 
-            }
-            else if (typeBonus == TypeAchievement.Power)
-            {
-                Perloader.ins.CountBooster[(int)Types.Power] += numberBonus;
+                }
+                else if (typeBonus == TypeAchievement.Power)
+                {
+                    Perloader.ins.CountBooster[(int)Types.Power] += numberBonus;
 
-            }
-            else if (typeBonus == TypeAchievement.Speed)
-            {
-                Perloader.ins.CountBooster[(int)Types.Speed] += numberBonus;
+                }
+                else if (typeBonus == TypeAchievement.Speed)
+                {
+                    Perloader.ins.CountBooster[(int)Types.Speed] += numberBonus;
 
+                }
             }
 
             Perloader.ins.Exp += numberExp;

@@ -75,9 +75,8 @@ namespace BRITEVEX.DailyQuest
             dateToday = DateTime.Today;
             Debug.Log(dateToday.Day.ToString() + "current date");
             this.listDailyQuestToDay.Clear();
-            // Only the day of the month is compared with Perloader.ins.oldDay, not the month or
-            // the year.
-            if (dateToday.Day != Perloader.ins.oldDay)
+            // Perloader.ins.oldDay holds the date of the last opening as year * 1000 + day of the year.
+            if (dateToday.Year * 1000 + dateToday.DayOfYear != Perloader.ins.oldDay)
             {
                 this.RandomDailyQuest();
             }

@@ -24,10 +24,10 @@ namespace BRITEVEX.Test
         }
         public void ApplyDB()
         {
-
+            level.spawnLevel.Clear();
             for (int i = 0; i < cps.Length; i++)
             {
-                // Checkpoints are added in child hierarchy order.
+                // Checkpoints are added in child hierarchy order; a second Apply rebuilds the list.
                 level.spawnLevel.Add(cps[i].GetValue());
             }
             LevelManager.ins.level = level;

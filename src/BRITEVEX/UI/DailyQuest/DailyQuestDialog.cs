@@ -8,7 +8,7 @@ namespace BRITEVEX.UI.DailyQuest
 {
     /// <summary>
     /// Shows today's five daily quests. Each opening asks DailyQuestManager for today's set (a new
-    /// day rolls a new one) and stores the day in Perloader.oldDay.
+    /// day rolls a new one) and stores the date in Perloader.oldDay.
     /// </summary>
     public class DailyQuestDialog : UISystemScreen
     {
@@ -17,7 +17,7 @@ namespace BRITEVEX.UI.DailyQuest
         public override void Show()
         {
             DailyQuestManager.ins.CallRandomDailyQuest();
-            Perloader.ins.oldDay = DateTime.Today.Day;
+            Perloader.ins.oldDay = DateTime.Today.Year * 1000 + DateTime.Today.DayOfYear;
             Init();
             base.Show();
         }
