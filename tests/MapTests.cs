@@ -107,6 +107,31 @@ namespace Tests
         }
 
         [Fact]
+        public void BrowsingBackToAWorldWithHardOrAllClearedShowsCrazy()
+        {
+            foreach (int crazy in new[] { 0, 1 })
+            {
+                OpenMap(() => { for (int i = 0; i < 10; i++) (Perloader.ins.World1Mission_Normal[i], Perloader.ins.World1Mission_Hard[i], Perloader.ins.World1Mission_Crazy[i]) = (1, 1, crazy); });
+                Game.Tap("backBtn");
+                Assert.True(Game.Find<Toggle>("toggleCrazy").isOn);
+                Assert.Equal((CONSTANTS.Difficulty.Crazy, crazy == 0), (LevelManager.ins.diff, Lit(1, 1)));
+            }
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ReopeningTheMapAfterBrowsingBackShowsTheNewWorldsOwnProgress()
+        {
+            OpenMap(() => { for (int i = 0; i < 10; i++) Perloader.ins.World1Mission_Normal[i] = 1; });
+            Game.Tap("backBtn");
+            Game.Tap("mapScreen/btnBack");
+            Game.Tap("btnMap");
+            Assert.True(Game.Active("world2"));
+            Assert.True(Game.Find<Toggle>("toggleNormal").isOn);
+            Assert.True(Lit(2, 1));
+        }
+
+        [Fact]
         public void PickingAMapShowsItsTitleMissionsAndStars()
         {
             OpenMap(() => Perloader.ins.World1Mission_Normal[0] = 3);

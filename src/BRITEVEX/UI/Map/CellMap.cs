@@ -35,6 +35,7 @@ namespace BRITEVEX.UI.Map
             // Tutorial cells get their click at start, whatever the saved progress.
             if (isTutorials)
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
         }
@@ -62,6 +63,7 @@ namespace BRITEVEX.UI.Map
         public void OpenLight()
         {
             lightObj.SetActive(true);
+            button.onClick.RemoveListener(OpenDialogFight);
             button.onClick.AddListener(OpenDialogFight);
 
         }
@@ -172,6 +174,7 @@ namespace BRITEVEX.UI.Map
             }
             else
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
 
@@ -275,6 +278,7 @@ namespace BRITEVEX.UI.Map
             }
             else
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
 
@@ -387,6 +391,7 @@ namespace BRITEVEX.UI.Map
             }
             else
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
 
@@ -497,6 +502,7 @@ namespace BRITEVEX.UI.Map
             }
             else
             {
+                button.onClick.RemoveListener(OpenDialogFight);
                 button.onClick.AddListener(OpenDialogFight);
             }
 

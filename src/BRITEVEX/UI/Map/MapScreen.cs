@@ -119,11 +119,12 @@ namespace BRITEVEX.UI.Map
         /// <summary>
         /// Shows the world selected in LevelManager and derives `number` from its saved progress.
         /// It then checks the matching difficulty toggle, builds the cells and lights the next
-        /// mission. `number` is not reset here, so a world with no cleared mission keeps the value
-        /// from the previous call. InitScreen2 resets it to 0 first.
+        /// mission. `number` is reset to 0 first, so a world with no cleared mission does not keep
+        /// the value from the previous call.
         /// </summary>
         public void InitScreen()
         {
+            number = 0;
             if (LevelManager.ins.indexWorld == 1)
             {
                 if (holdObject != null)
@@ -214,6 +215,8 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
+                        toggleDiff[2].isOn = true;
+                        LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                         InitMap2(CONSTANTS.Difficulty.Hard);
                         cellMapsWorld2[0].OpenLight();
                     }
@@ -303,6 +306,8 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
+                        toggleDiff[2].isOn = true;
+                        LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                         InitMap3(CONSTANTS.Difficulty.Hard);
                         cellMapsWorld3[0].OpenLight();
                     }
@@ -354,8 +359,8 @@ namespace BRITEVEX.UI.Map
                     }
                 }
 
-                // In worlds 3 and 4, the 9 and 19 cases also move the toggle and diff up to the
-                // next difficulty, not only the cells.
+                // In worlds 3 and 4, the 9 and 19 cases move the toggle and diff up to the next
+                // difficulty and build this world's cells for it, not the next world's.
                 if (number < 10)
                 {
                     if (number < 9)
@@ -523,9 +528,8 @@ namespace BRITEVEX.UI.Map
         }
 
         /// <summary>
-        /// Same derivation as InitScreen, but `number` is reset to 0 first. This keeps a world with
-        /// no progress from inheriting the previous world's value. It is used when the world
-        /// changes with Next or Back.
+        /// Same derivation as InitScreen, with `number` also reset to 0 first. It is used when the
+        /// world changes with Next or Back.
         /// </summary>
         public void InitScreen2()
         {
@@ -603,6 +607,8 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
+                        toggleDiff[2].isOn = true;
+                        LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                         InitMap2(CONSTANTS.Difficulty.Hard);
                         cellMapsWorld2[0].OpenLight();
                     }
@@ -613,6 +619,13 @@ namespace BRITEVEX.UI.Map
                     LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap1(CONSTANTS.Difficulty.Crazy);
                     cellMapsWorld1[number - 20 + 1].OpenLight();
+                }
+                else
+                {
+                    toggleDiff[2].isOn = true;
+                    LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
+                    InitMap2(CONSTANTS.Difficulty.Crazy);
+                    cellMapsWorld2[0].OpenLight();
                 }
             } else
     if (LevelManager.ins.indexWorld == 2)
@@ -695,6 +708,8 @@ namespace BRITEVEX.UI.Map
                     }
                     else
                     {
+                        toggleDiff[2].isOn = true;
+                        LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                         InitMap3(CONSTANTS.Difficulty.Hard);
                         cellMapsWorld3[0].OpenLight();
                     }
@@ -708,6 +723,8 @@ namespace BRITEVEX.UI.Map
                 }
                 else
                 {
+                    toggleDiff[2].isOn = true;
+                    LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap3(CONSTANTS.Difficulty.Crazy);
                     cellMapsWorld3[0].OpenLight();
 
@@ -809,6 +826,8 @@ namespace BRITEVEX.UI.Map
                 }
                 else
                 {
+                    toggleDiff[2].isOn = true;
+                    LevelManager.ins.diff = CONSTANTS.Difficulty.Crazy;
                     InitMap4(CONSTANTS.Difficulty.Crazy);
                     cellMapsWorld4[0].OpenLight();
                 }
