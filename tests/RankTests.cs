@@ -84,6 +84,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ReopenedAfterTheStatsTabTheDialogShowsTheRankTabAlone()
+        {
+            OpenRank(3);
+            Game.Tap("toogleStats");
+            Game.Tap("rankStatsDialog/btnBack");
+            Game.Tap("btnRank");
+            Assert.True(Game.Active("rankFrame"));
+            Assert.False(Game.Active("statsFrame"));
+            Assert.True(Game.Find<Toggle>("toogleRank").isOn);
+        }
+
+        [Fact]
         public void StatsShowThePlayerAndTheButtonOpensTheAchievements()
         {
             Game.Menu();

@@ -49,10 +49,12 @@ namespace BRITEVEX.UI.Rank
         }
 
         /// <summary>
-        /// The rank tab is the one shown whenever the dialog opens.
+        /// The rank tab is the one shown whenever the dialog opens; switching its toggle on switches
+        /// the stats tab off.
         /// </summary>
         public override void Show()
         {
+            toogleRank.isOn = true;
             rankFrame.Show();
             base.Show();
         }

@@ -200,8 +200,9 @@ namespace BRITEVEX.UI.Rank
 		public void OnCloseCheck()
 		{
 			rankRedImg.SetActive(false);
-			// The red marker appears if any reached rank other than rank 0 is still unclaimed.
-			for (int i = 0; i < Perloader.ins.level - 1; i++)
+			// The red marker appears if any reached rank other than rank 0, the current one included,
+			// is still unclaimed.
+			for (int i = 0; i < Perloader.ins.level; i++)
 			{
 				if (i != 0 && Perloader.ins.ClaimRank[i] == 0)
 				{

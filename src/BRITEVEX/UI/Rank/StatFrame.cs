@@ -218,8 +218,9 @@ namespace BRITEVEX.UI.Rank
             textStarWorld2.text = sum2 + "/90";
 
             textStarWorld3.text = sum3 + "/90";
-            // A listener is added on every call, so after showing the panel n times one click runs
-            // OpenAchievement n times.
+            // The listener from an earlier call is removed first, so one click runs OpenAchievement
+            // once.
+            btnAchievement.onClick.RemoveListener( this.OpenAchievement );
             btnAchievement.onClick.AddListener( this.OpenAchievement );
 
             // The panel is activated before the featured slots are set; a slot with an entry is
