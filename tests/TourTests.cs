@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX;
 using BRITEVEX.Battle;
@@ -5,6 +6,7 @@ using BRITEVEX.Contans;
 using BRITEVEX.UI.IAP;
 using BRITEVEX.UI.TouramentDiaLog;
 using BRITEVEX.UISystem;
+using Firebase.Database;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -233,6 +235,35 @@ namespace Tests
             Assert.Equal(("panelGold", "panelOther"), (Sprite(0, "panelImg"), Sprite(9, "panelImg")));
             Assert.False(Game.Active("panelLoading"));
             Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void RowsPastTheThirtyFirstShowTheOtherRankAndNoReward()
+        {
+            Game.Menu();
+            for (int i = 0; i < 33; i++) FireBaseManager.ins.AddTourToLeaders("P" + i, 1000 - i);
+            Game.Tap("btnTour");
+            Engine.Step(2);
+            var cells = Cells();
+            Assert.Equal(("rankOther", "panelOther"), (Get<Image>(cells[32], "rankImg").sprite.name, Get<Image>(cells[32], "panelImg").sprite.name));
+            Assert.Equal((true, false), (Get<Image>(cells[30], "rewardsImg").gameObject.activeSelf, Get<Image>(cells[31], "rewardsImg").gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AFailedLoadHidesTheLoadingAndTheNextOpenLoadsAgain()
+        {
+            Game.Menu();
+            var tour = FirebaseDatabase.DefaultInstance.GetReference("Tour");
+            tour.SetValueAsync(new[] { new Dictionary<string, object> { ["name"] = "P", ["score"] = "?" } });
+            Game.Tap("btnTour");
+            Engine.Step(2);
+            Assert.False(Game.Active("panelLoading"));
+            tour.SetValueAsync(null);
+            FireBaseManager.ins.AddTourToLeaders("P", 7);
+            Game.Tap("tourScreen/btnBack");
+            Game.Tap("btnTour");
+            Engine.Step(2);
+            Assert.Equal("7", Get<TextMeshProUGUI>(Cells().Single(), "scoreText").text);
         }
 
         [Fact]

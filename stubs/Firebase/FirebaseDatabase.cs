@@ -1,6 +1,7 @@
 // Stand-in for Firebase Realtime Database (Firebase.Database): a JSON tree kept in one local file
 // (FirebaseDatabase.FilePath), with references, snapshots, writes and transactions doing the real
-// work. Tasks complete at once; their ContinueWith callbacks run on the next frame of the frame loop.
+// work. Tasks complete at once; their ContinueWith callbacks run on the next frame of the frame loop,
+// and so do those given to Firebase's ContinueWithOnMainThread (Firebase.Extensions).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -289,5 +290,15 @@ namespace Firebase.Database
                 case double d: w.WriteNumberValue(d); break;
             }
         }
+    }
+}
+
+namespace Firebase.Extensions
+{
+    /// <summary>Firebase's task extension: the continuation runs on Unity's main thread, here on the next frame.</summary>
+    public static class TaskExtension
+    {
+        public static Task ContinueWithOnMainThread<T>(this Task<T> task, Action<Task<T>> continuation) =>
+            Firebase.Database.FrameQueue.Post(() => { continuation(task); return true; });
     }
 }

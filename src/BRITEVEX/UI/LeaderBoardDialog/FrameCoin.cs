@@ -1,4 +1,5 @@
 using Firebase.Database;
+using Firebase.Extensions;
 using System.Collections.Generic;
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
@@ -20,12 +21,13 @@ namespace BRITEVEX.UI.LeaderBoardDialog
 
         void Start()
         {
+            if (loaded) { return; }
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
                 GetListExp();
                 panelLoading.SetActive(true);
-                // loaded is set before the fetch finishes, so a failed fetch is never retried
-                // through Show.
+                // loaded is set before the fetch finishes; a failed fetch clears it, so Show
+                // retries.
                 loaded = true;
             }
             else { textNeedInternet.gameObject.SetActive(true); }
@@ -78,6 +80,8 @@ namespace BRITEVEX.UI.LeaderBoardDialog
             // nothing is written.
             reference.RunTransaction(mutableData =>
             {
+                // The database may run this more than once, so each run starts the list afresh.
+                _data.Clear();
                 var list = mutableData.Value as List<object>;
                 if (list == null)
                 {
@@ -100,19 +104,20 @@ namespace BRITEVEX.UI.LeaderBoardDialog
                     }
                 }
                 return TransactionResult.Success(mutableData);
-            }).ContinueWith(task =>
+            }).ContinueWithOnMainThread(task =>
             {
                 if (task.Exception != null)
                 {
                     Debug.Log(task.Exception.ToString() + '/' + task.Exception.Message);
+                    loaded = false;
+                    panelLoading.SetActive(false);
                 }
                 else if (task.IsCompleted)
                 {
 
                     // The sort order comes from the container's own comparison.
                     _data.Sort();
-                    // ContinueWith may run off the main thread, and OpenScroller touches Unity
-                    // objects.
+                    // OpenScroller touches Unity objects, so this runs on the main thread.
                     OpenScroller();
                 }
             });

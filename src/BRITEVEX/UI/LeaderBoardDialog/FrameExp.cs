@@ -1,6 +1,7 @@
 namespace BRITEVEX.UI.LeaderBoardDialog
 {
 	using EnhancedUI.EnhancedScroller;
+	using Firebase.Extensions;
 	using System.Collections.Generic;
 	using UnityEngine;
 
@@ -20,13 +21,18 @@ namespace BRITEVEX.UI.LeaderBoardDialog
         [SerializeField]
         private GameObject textNeedInternet;
         /// <summary>
-        /// Set as soon as a fetch starts, so Show does not start a second one; it stays false while
-        /// there is no connection, so a later Show can retry.
+        /// Set as soon as a fetch starts, so neither Start nor Show starts a second one; it stays
+        /// false while there is no connection and is cleared when a fetch fails, so a later Show
+        /// can retry.
         /// </summary>
         private bool loaded;
 
         private void Start()
         {
+            if (loaded)
+            {
+                return;
+            }
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
                 GetListExp();
@@ -42,7 +48,8 @@ namespace BRITEVEX.UI.LeaderBoardDialog
 
         public void Show()
         {
-            // Start handles the first open, so this only runs when Start found no connection.
+            // This fetches when the panel is shown before its Start, or when Start found no
+            // connection or the last fetch failed.
             if (!loaded)
             {
                 if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -95,9 +102,10 @@ namespace BRITEVEX.UI.LeaderBoardDialog
 
             Firebase.Database.DatabaseReference reference = Firebase.Database.FirebaseDatabase.DefaultInstance.GetReference("Leaders");
             // The transaction body only reads the node and returns it unchanged with Success; it
-            // may run more than once, and each run appends to _data again.
+            // may run more than once, so each run clears _data first.
             reference.RunTransaction(mutableData =>
             {
+                _data.Clear();
                 List<System.Object> leaders = mutableData.Value as List<System.Object>;
 
                 if (leaders == null)
@@ -123,11 +131,13 @@ namespace BRITEVEX.UI.LeaderBoardDialog
 
 
                 return Firebase.Database.TransactionResult.Success(mutableData);
-            }).ContinueWith(task =>
+            }).ContinueWithOnMainThread(task =>
             {
                 if (task.Exception != null)
                 {
                     Debug.Log(task.Exception.ToString() + '/' + task.Exception.Message);
+                    loaded = false;
+                    panelLoading.SetActive(false);
                 }
                 else if (task.IsCompleted)
                 {

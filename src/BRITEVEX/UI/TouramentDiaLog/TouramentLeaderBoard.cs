@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using EnhancedUI.EnhancedScroller;
 using Firebase.Database;
+using Firebase.Extensions;
 using UnityEngine;
 namespace BRITEVEX.UI.TouramentDiaLog
 {
@@ -76,6 +77,8 @@ namespace BRITEVEX.UI.TouramentDiaLog
 
             weaponListRef.RunTransaction(mutableData =>
             {
+                // The database may run this more than once, so each run starts the list afresh.
+                _data.Clear();
                 List<object> leaders = mutableData.Value as List<object>;
 
                 if (leaders == null)
@@ -96,12 +99,14 @@ namespace BRITEVEX.UI.TouramentDiaLog
                 }
 
                 return TransactionResult.Success(mutableData);
-            }).ContinueWith(task =>
+            }).ContinueWithOnMainThread(task =>
             {
                 if (task.Exception != null)
                 {
                     Debug.Log(task.Exception.ToString() + '/' + task.Exception.Message);
-
+                    // A failed load is tried again on the next Show.
+                    loaded = false;
+                    panelLoading.SetActive(false);
                 }
                 else if (task.IsCompleted)
                 {

@@ -17,7 +17,8 @@ namespace BRITEVEX.UI.TouramentDiaLog
         public void SetData(int dataIndex, TouramentLeaderBoardContainer data)
         {
             int indexReward = 0;
-            int indexRank = 0;
+            // Rows past the 31st keep the other-rank look and show no reward.
+            int indexRank = 3;
             if (dataIndex == 0)
             {
                 //Day la phan thuong cho Top1
@@ -73,6 +74,7 @@ namespace BRITEVEX.UI.TouramentDiaLog
                 indexRank = 3;
             }
 
+            rewardsImg.gameObject.SetActive(dataIndex < 31);
             rewardsImg.sprite = spritesRewards[indexReward];
             rankImg.sprite = spritesRank[indexRank];
             panelImg.sprite = spritesPanel[indexRank];
