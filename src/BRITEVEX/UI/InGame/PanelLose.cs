@@ -45,9 +45,9 @@ namespace BRITEVEX.UI.InGame
         private void OnRestart()
         {
             BattleManager.ins.PlayAgain();
-            // Global level number: world 1 stays at 1, and worlds 2-4 add indexMapBattle plus 10,
-            // 20 or 30. For example, world 2 map 3 gives 1+3+10 = 14.
-            int indexLevel = 1;
+            // Global level number, as the map's Play event logs it: world 1 is indexMapBattle, and
+            // worlds 2-4 add indexMapBattle plus 10, 20 or 30. For example, world 2 map 3 gives 13.
+            int indexLevel = LevelManager.ins.indexWorld == 1 ? LevelManager.ins.indexMapBattle : 0;
             if(LevelManager.ins.indexWorld==2)
             { indexLevel += LevelManager.ins.indexMapBattle+10; }
             else if(LevelManager.ins.indexWorld==3)

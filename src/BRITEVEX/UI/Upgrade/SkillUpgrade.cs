@@ -1119,7 +1119,7 @@ namespace BRITEVEX.UI.Upgrade
                     UnLockItem(34);
                     UnLockLine(34);
                     UnLockItem(35);
-                    if (Perloader.ins.SkillLevelHero2[18] > 0)
+                    if (Perloader.ins.SkillLevelHero2[17] > 0)
                         UnLockLine(35);
                     break;
                 case 37:
@@ -1573,12 +1573,14 @@ namespace BRITEVEX.UI.Upgrade
 
 
         /// <summary>
-        /// Shows the red upgrade badge when skill points cover the next level of the furthest
-        /// opened skill. It reuses firstSkill and overwrites what Init stored.
+        /// Shows the red upgrade badge when skill points (for the first level) or gems (for later
+        /// levels) cover the next level of the furthest opened skill. It reuses firstSkill, starting
+        /// again from 0, and overwrites what Init stored.
         /// </summary>
         public void OnCloseCheck()
         {
             upgradeRedImg.SetActive(false);
+            firstSkill = 0;
             if (Perloader.ins.indexHero == 0)
             {
                 for (int i = 0; i < Perloader.ins.SkillLevel.Length; i++)
@@ -1592,7 +1594,7 @@ namespace BRITEVEX.UI.Upgrade
                 if (Perloader.ins.SkillLevel[firstSkill] < 5)
                 {
                     int costNextLevel = Perloader.ins.skillInfomations[firstSkill].CostSkill[Perloader.ins.SkillLevel[firstSkill]];
-                    if (Perloader.ins.SkillPoint >= costNextLevel)
+                    if ((Perloader.ins.SkillLevel[firstSkill] > 0 ? Perloader.ins.Gem : Perloader.ins.SkillPoint) >= costNextLevel)
                     {
                         upgradeRedImg.SetActive(true);
                     }
@@ -1612,7 +1614,7 @@ namespace BRITEVEX.UI.Upgrade
                     // firstSkill is local here, so 17 is added to reach the shared
                     // skillInfomations entry. Local 2 reads entry 19, which is skill 20.
                     int costNextLevel = Perloader.ins.skillInfomations[firstSkill + 17].CostSkill[Perloader.ins.SkillLevelHero2[firstSkill]];
-                    if (Perloader.ins.SkillPoint >= costNextLevel)
+                    if ((Perloader.ins.SkillLevelHero2[firstSkill] > 0 ? Perloader.ins.Gem : Perloader.ins.SkillPoint) >= costNextLevel)
                     {
                         upgradeRedImg.SetActive(true);
                     }
