@@ -65,8 +65,9 @@ namespace BRITEVEX.Battle
                     }
                 }
 
-                // The sound is started before despawning the object it plays from.
-                audioSource.PlayOneShot(clip);
+                // The sound plays on the hero's source, since despawning this object would cut
+                // its own source off.
+                BattleManager.ins.heroPlayer.PlaySoundAttack(clip);
                 DestroyIfSelf();
             }
         }

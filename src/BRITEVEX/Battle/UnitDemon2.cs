@@ -225,10 +225,8 @@ namespace BRITEVEX.Battle
                     if (listEnemys[i].type == CONSTANTS.EnemyType.Tower ||
                         listEnemys[i].typeBeHitDown == CONSTANTS.TypeBeHitDown.Boss)
                     {
-                        // A tower or boss anywhere in the snapshot ends this frame's whole Update,
-                        // not only that enemy. Everything after it is also skipped, including
-                        // skill 3 ticks and potion damage.
-                        return;
+                        // A tower or boss is neither pulled nor hit; the other enemies still are.
+                        continue;
                     }
 
                     Vector2 postonSkill2 = isFacingRight ? skill2Right.position : skill2Left.position;
@@ -457,17 +455,16 @@ namespace BRITEVEX.Battle
                 if (Vector3.Distance(transform.position, listEnemy[i].transform.position) < 0.75f)
                 {
                     bool isCrit = IsCrit();
+                    float hitDamage = damage;
                     if (isCrit)
                     {
-                        // Damage is increased in place, so each crit raises the damage for every
-                        // later target of the same swing. Two crits give 1.4 × 1.4 = 1.96 times
-                        // the base.
-                        damage += (damage * 0.4f);
+                        // A crit raises the damage for this target only, to 1.4 times the base.
+                        hitDamage += (damage * 0.4f);
                     }
 
                     // enemyTakeDown holds only the most recently struck enemy. An enemy hit twice
                     // in a row gets true for the third TakeDamage argument.
-                    if (listEnemy[i].TakeDamage(damage, isCrit, enemyTakeDown.Contains(listEnemy[i]), false))
+                    if (listEnemy[i].TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(listEnemy[i]), false))
                         multiKill++;
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(listEnemy[i]);
@@ -516,12 +513,13 @@ namespace BRITEVEX.Battle
                     UnitEnemyObject collider = enemy.GetComponent<UnitEnemyObject>();
 
                     bool isCrit = IsCrit();
+                    float hitDamage = damage;
                     if (isCrit)
                     {
-                        damage += (damage * 0.4f);
+                        hitDamage += (damage * 0.4f);
                     }
 
-                    if (collider.TakeDamage(damage, isCrit, enemyTakeDown.Contains(collider), false))
+                    if (collider.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(collider), false))
                         multiKill++;
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(collider);
