@@ -219,7 +219,7 @@ namespace BRITEVEX.Battle
         public bool IsAnyEnemyAlive()
         {
             var alives = enemies.Find(x => x.isAlive == true);
-            return alives == null;
+            return alives != null;
         }
 
         public List<UnitEnemyObject> GetEnemyAlive()

@@ -308,10 +308,10 @@ namespace BRITEVEX.Battle
                             int x = 0;
                             for (int j = 0; j < enemyObjects.Count; j++)
                             {
-                                if (Vector2.Distance(knifeProjectiles[i].transform.localPosition,
+                                if (Vector2.Distance(knifeProjectiles[i].transform.position,
                                         enemyObjects[j].transform.position) < min)
                                 {
-                                    min = Vector2.Distance(knifeProjectiles[i].transform.localPosition,
+                                    min = Vector2.Distance(knifeProjectiles[i].transform.position,
                                         enemyObjects[j].transform.position);
                                     x = j;
                                 }
@@ -542,9 +542,9 @@ namespace BRITEVEX.Battle
                         damageToTake += (damage) * 0.4f;
                     }
 
-                    // The enemy gets the raw damage, and the last enemy hit is marked as already
+                    // The enemy gets the reduced damage, and the last enemy hit is marked as already
                     // taken down.
-                    if (enemyObjects[j].TakeDamage(damage, isCrit, enemyTakeDown.Contains(enemyObjects[j])))
+                    if (enemyObjects[j].TakeDamage(damageToTake, isCrit, enemyTakeDown.Contains(enemyObjects[j])))
                     {
                         x2 += 1;
                     }
@@ -571,13 +571,19 @@ namespace BRITEVEX.Battle
                     {
                         break;
                     }
+                    bool isHit = false;
                     foreach (var monsterObject in listEnemy)
                     {
                         if (monsterObject == enemy.GetComponent<UnitEnemyObject>())
                         {
-                            
+                            isHit = true;
                             break;
                         }
+                    }
+
+                    if (isHit)
+                    {
+                        continue;
                     }
 
                     UnitEnemyObject monster = enemy.GetComponent<UnitEnemyObject>();
@@ -597,7 +603,7 @@ namespace BRITEVEX.Battle
                     {
                         damageToTake = 1;
                     }
-                    if (monster.TakeDamage(damage, isCrit, enemyTakeDown.Contains(monster)))
+                    if (monster.TakeDamage(damageToTake, isCrit, enemyTakeDown.Contains(monster)))
                     {
                         x2 += 1;
                     }
@@ -751,9 +757,9 @@ namespace BRITEVEX.Battle
                     int x = 0;
                     for (int i = 0; i < enemyObjects.Count; i++)
                     {
-                        if (Vector2.Distance(knifeProjectiles[0].transform.localPosition, enemyObjects[i].transform.position) < min)
+                        if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyObjects[i].transform.position) < min)
                         {
-                            min = Vector2.Distance(knifeProjectiles[0].transform.localPosition, enemyObjects[i].transform.position);
+                            min = Vector2.Distance(knifeProjectiles[0].transform.position, enemyObjects[i].transform.position);
                             x = i;
                         }
                         for (int j = 0; j < knifeProjectiles.Count; j++)
