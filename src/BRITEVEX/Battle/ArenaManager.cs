@@ -212,9 +212,9 @@ namespace BRITEVEX.Battle
                 if (c > 0)
                 {
                     SpawnInfomation item = toSpawn[0];
-                    // The next entry spawns once its own delay plus a 0.25 s margin has passed
-                    // since the last spawn; item.time is a gap from the previous spawn, not an
-                    // absolute time.
+                    // The next entry spawns once its own time plus a 0.25 s margin has passed
+                    // since the checkpoint began; item.time counts from that start, not from the
+                    // previous spawn.
                     if (Time.timeSinceLevelLoad - lastWaveTime > item.time + 0.25f)
                     {
                         SpawnEnemyManager.ins.SpawnEnemyArena(item.type, indexDiff, item.level, false);

@@ -12,7 +12,7 @@ namespace BRITEVEX.Battle {
         /// </summary>
         void Start() {
             if (skeletonAnimation != null) {
-                skeletonAnimation.state.End += OnEndSpineAnimation;
+                skeletonAnimation.state.Complete += OnEndSpineAnimation;
                 skeletonAnimation.AnimationState.SetAnimation(0, "animation", false);
             }
         }

@@ -438,6 +438,14 @@ namespace BRITEVEX.Battle
             offsetCamera = BattleManager.ins.offSetCamera;
         }
 
+        private void OnDestroy()
+        {
+            if (Perloader.ins != null)
+            {
+                Perloader.ins.OnRankUp.RemoveListener(SpawnRankUp);
+            }
+        }
+
         protected int[] valueSkill;
         private void LauchSkill()
         {
