@@ -143,9 +143,9 @@ namespace BRITEVEX.Battle
             {
                 if(isAttack)
                 {
-                    // This condition holds whenever the gap is not exactly AttackRange, so any
-                    // movement by the hero sends the enemy back to repositioning.
-                    if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x)>AttackRange)
+                    // The gap may differ from AttackRange by 0.25 (float rounding on arrival, a small
+                    // hero step); a hero who moves farther sends the enemy back to repositioning.
+                    if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x)>AttackRange + 0.25f)
                     {
                         isFindTarget = true;
                         isAttack = false;

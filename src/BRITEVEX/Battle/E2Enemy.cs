@@ -152,10 +152,10 @@ namespace BRITEVEX.Battle
 
             else if (isAttack)
             {
-                // This test is true unless the distance equals AttackRange exactly, so any hero
-                // movement sends the enemy back to finding a new stand point.
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange ||
-                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                // The distance may differ from AttackRange by 0.25 (float rounding on arrival, a
+                // small hero step); beyond that the enemy goes back to finding a new stand point.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f ||
+                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f)
                 {
                     isFindTarget = true;
                     isAttack = false;

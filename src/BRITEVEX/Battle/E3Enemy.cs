@@ -168,12 +168,12 @@ namespace BRITEVEX.Battle
 
             else if (isAttack)
             {
-                // These three tests together are true for every distance except exactly
-                // AttackRange, and that distance also falls under the first test whenever
-                // AttackRange is below 1.5.
+                // The enemy attacks while the distance is within 0.25 of AttackRange (float
+                // rounding on arrival, a small hero step) and not under 1.5; otherwise it finds a
+                // new stand point.
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f ||
-                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange ||
-                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange)
+                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f ||
+                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f)
                 {
                     isFindTarget = true;
                     isAttack = false;

@@ -134,9 +134,9 @@ namespace BRITEVEX.Battle
             }
             else if (isAttack)
             {
-                // This is true whenever the distance is not exactly AttackRange, so the unit
-                // almost always goes back to searching instead of attacking here.
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange))
+                // The distance may differ from AttackRange by 0.25 (float rounding on arrival, a
+                // small hero step); beyond that the unit goes back to searching.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f || (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f))
                 {
                     isFindTarget = true;
                     isAttack = false;

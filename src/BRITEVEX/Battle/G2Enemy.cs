@@ -183,9 +183,9 @@ namespace BRITEVEX.Battle
             {
                 if (stepAttack == 1)
                 {
-                    // True whenever the gap is not exactly AttackRange, so any hero movement sends
-                    // the enemy back to reposition.
-                    if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                    // The gap may differ from AttackRange by 0.25 (float rounding on arrival, a
+                    // small hero step); beyond that the enemy goes back to reposition.
+                    if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f)
                     {
 
                         isFindTarget = true;

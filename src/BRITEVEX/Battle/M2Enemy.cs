@@ -114,10 +114,10 @@ namespace BRITEVEX.Battle
             }
             else if (isAttack == true)
             {
-                // Only an exact distance of AttackRange keeps the attack state; any drift sends
-                // the unit back to reposition.
-                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange ||
-                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                // A distance within 0.25 of AttackRange (float rounding on arrival, a small hero
+                // step) keeps the attack state; any larger drift sends the unit back to reposition.
+                if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f ||
+                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f)
                 {
                     isFindTarget = true;
                     isAttack = false;

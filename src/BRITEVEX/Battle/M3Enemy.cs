@@ -110,12 +110,12 @@ namespace BRITEVEX.Battle
             }
             else if (isAttack == true)
             {
-                // These three tests cover every distance except exactly AttackRange, and
-                // AttackRange itself is rejected when below 1.5. So the attack branch only
-                // proceeds at exactly AttackRange.
+                // The attack branch proceeds while the distance is within 0.25 of AttackRange
+                // (float rounding on arrival, a small hero step) and not under 1.5; otherwise the
+                // unit repositions.
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f ||
-                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange ||
-                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange)
+                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f ||
+                    Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f)
                 {
                     isFindTarget = true;
                     isAttack = false;

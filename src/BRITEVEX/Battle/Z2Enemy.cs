@@ -195,9 +195,9 @@ namespace BRITEVEX.Battle
 			}
 			else if (isAttack)
 			{
-				// This condition is false only at exactly AttackRange, which the arrival just
-				// above gives; any hero movement makes it search again.
-				if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+				// The distance may differ from AttackRange by 0.25 (float rounding on arrival, a
+				// small hero step); a hero who moves farther makes it search again.
+				if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f)
 				{
 					isFindTarget = true;
 					isAttack = false;
