@@ -135,7 +135,9 @@ namespace BRITEVEX.Battle
             {
                 if (type == CONSTANTS.EnemyType.Melee ? dtposy <= 0.5f : true)
                 {
-                    heroPlayer.TakeDamage(isAttack1 == true ? damage : damage2, false);
+                    // DoAttack has already set isAttack1 for the next swing, so a set flag means
+                    // this hit is Attack2's.
+                    heroPlayer.TakeDamage(isAttack1 == true ? damage2 : damage, false);
                 }
             }
         }
@@ -157,13 +159,13 @@ namespace BRITEVEX.Battle
                 if (isAttack1)
                 {
                     anim.SetTrigger("Attack");
+                    isAttack1 = false;
                 }
                 else
                 {
                     anim.SetTrigger("Attack2");
-                    // After Attack2 the flag is set, so the next swing is Attack1; isAttack1 is
-                    // never cleared here, so later swings stay on Attack1 until the low-health
-                    // switch.
+                    // Each swing sets the flag for the next one, so Attack2 and Attack1
+                    // alternate.
                     isAttack1 = true;
                 }
                 PlaySound(attackClip);

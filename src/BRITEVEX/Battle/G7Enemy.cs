@@ -134,8 +134,8 @@ namespace BRITEVEX.Battle
             }
             float distance = Vector3.Distance(transform.position, heroPlayer.transform.position);
             float dtposy = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
-            // A hit in step 1 deals damage2 and moves to step 2; the check at the end returns step
-            // 2 to 1, so the steps alternate between swings.
+            // A hit in step 1 deals damage2 and moves to step 2; the step-2 swing, hit or miss,
+            // returns step 2 to 1, so the steps alternate between swings.
             if (distance <= AttackRange + 0.25f && (type == CONSTANTS.EnemyType.Melee ? dtposy <= 0.5f : true))
             {
                 float _damage = 0;
@@ -146,6 +146,7 @@ namespace BRITEVEX.Battle
                 }
                 else if (step == 2)
                 {
+                    step = 1;
                     _damage = damage3;
                 }
                 heroPlayer.TakeDamage(_damage, false);
@@ -157,10 +158,10 @@ namespace BRITEVEX.Battle
                 {
                     step = 0;
                 }
-            }
-            if (step == 2)
-            {
-                step = 1;
+                else if (step == 2)
+                {
+                    step = 1;
+                }
             }
         }
 

@@ -57,9 +57,6 @@ namespace BRITEVEX.Battle
 
         public override void Move()
         {
-            // timeToAttack also rises in Update, so the cooldown runs at twice real time.
-            timeToAttack += Time.deltaTime;
-
             if (anim.GetCurrentAnimatorStateInfo(0).IsName("HitDown"))
                 return;
 

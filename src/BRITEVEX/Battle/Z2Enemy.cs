@@ -354,7 +354,7 @@ namespace BRITEVEX.Battle
 		{
 			if (heroPlayer != null && heroPlayer.isAlive)
 			{
-				heroPlayer.TakeDamage(damage, false);
+				heroPlayer.TakeDamage(damage2, false);
 				// Stops freezes from stacking; a new freeze can start only after the current
 				// 3-second one ends.
 				if (!isFreeze)
