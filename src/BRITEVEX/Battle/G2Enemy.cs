@@ -194,9 +194,8 @@ namespace BRITEVEX.Battle
                     }
                     isFindTarget = false;
 
-                    // Here attackPersecond is compared directly, which is timeperSec's inverse,
-                    // unlike the 1f / attackPersecond check in step 2.
-                    if (timeToAttack >= attackPersecond)
+                    // The same 1f / attackPersecond wait as in step 2.
+                    if (timeToAttack >= 1f / attackPersecond)
                     {
                         DoAttack();
                     }

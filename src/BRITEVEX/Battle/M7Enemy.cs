@@ -175,6 +175,10 @@ namespace BRITEVEX.Battle
                 }
                 else
                 {
+                    if (audioSource.isPlaying)
+                    {
+                        audioSource.Stop();
+                    }
                     anim.SetFloat("Move", 0f);
                 }
             }
@@ -182,7 +186,7 @@ namespace BRITEVEX.Battle
             {
                 Move();
 
-                // The footstep loop plays only while chasing and is stopped before an attack.
+                // The footstep loop plays only while chasing and is stopped once in range.
                 if (!audioSource.isPlaying)
                 {
                     audioSource.Play();
