@@ -183,9 +183,9 @@ namespace BRITEVEX.Battle
             {
                 if (stepAttack == 1)
                 {
-                    // True whenever the gap is not exactly AttackRange, so any hero movement sends
-                    // the enemy back to reposition.
-                    if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                    // The gap may differ from AttackRange by 0.25 (float rounding on arrival, a
+                    // small hero step); beyond that the enemy goes back to reposition.
+                    if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < AttackRange - 0.25f || Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f)
                     {
 
                         isFindTarget = true;
@@ -194,9 +194,8 @@ namespace BRITEVEX.Battle
                     }
                     isFindTarget = false;
 
-                    // Here attackPersecond is compared directly, which is timeperSec's inverse,
-                    // unlike the 1f / attackPersecond check in step 2.
-                    if (timeToAttack >= attackPersecond)
+                    // The same 1f / attackPersecond wait as in step 2.
+                    if (timeToAttack >= 1f / attackPersecond)
                     {
                         DoAttack();
                     }
