@@ -110,10 +110,10 @@ namespace BRITEVEX.Battle
             }
             else if (isAttack == true)
             {
-                // The unit keeps attacking between 1.5 and AttackRange; closer than that, or
-                // farther, it repositions.
+                // The unit keeps attacking between 1.5 and AttackRange (0.25 past it for float
+                // rounding on arrival); closer than that, or farther, it repositions.
                 if (Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) < 1.5f ||
-                     Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange)
+                     Mathf.Abs(heroPlayer.transform.position.x - transform.position.x) > AttackRange + 0.25f)
                 {
                     isFindTarget = true;
                     isAttack = false;
