@@ -127,10 +127,9 @@ namespace BRITEVEX.Battle
                 return;
             rigid.velocity = new Vector2(isFacingRight ? runSpeed * 4 : -runSpeed * 4, 0);
             PlaySound2(flashClip);
-            // _distance is signed, so a hero on the far left always counts as in range here.
-            if (_distance <= AttackRange)
+            if (Mathf.Abs(_distance) <= AttackRange)
             {
-                heroPlayer.TakeDamage(damage,false);
+                heroPlayer.TakeDamage(damage3,false);
                 heroPlayer.OnFreeze();
                 isFreeze = true;
             

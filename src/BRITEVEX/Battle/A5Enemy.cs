@@ -97,6 +97,7 @@ namespace BRITEVEX.Battle
             float dis2 = Mathf.Abs(transform.position.y - heroPlayer.transform.position.y);
             if (dis <= AttackRange + 0.25f && (type == CONSTANTS.EnemyType.Range || dis2 <= 0.5f))
             {
+                count = 0;
                 if (step == 1)
                 {
 					heroPlayer.TakeDamage (damage,false);
@@ -162,7 +163,7 @@ namespace BRITEVEX.Battle
                 GameObject effect = BattleManager.ins.CreateVFX("VFXBombA5");
                 effect.transform.position = heroPlayer.transform.position;
                 effect.transform.SetParent(BattleManager.ins.transform);
-                heroPlayer.TakeDamage(damage, false);
+                heroPlayer.TakeDamage(damage3, false);
                 heroPlayer.OnFreeze();
                 // A hit by the shot freezes the hero and leaves step 2, so the next melee hit
                 // lifts the freeze.

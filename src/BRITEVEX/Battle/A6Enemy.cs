@@ -105,7 +105,7 @@ namespace BRITEVEX.Battle
             // hit.
             if (distance <= AttackRange + 0.25f && (type == CONSTANTS.EnemyType.Melee ? yDistance <= 0.5f : true))
             {
-                heroPlayer.TakeDamage(damage, false);
+                heroPlayer.TakeDamage(step == 1 ? damage : damage2, false);
             }
             else
             {

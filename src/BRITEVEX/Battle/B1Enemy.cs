@@ -16,6 +16,7 @@ namespace BRITEVEX.Battle
         public float AttackRange2;
         [SerializeField] AudioClip clip2;
         bool isStep1 = true;
+        bool isHitStep2;
 
         #endregion
 
@@ -81,6 +82,7 @@ namespace BRITEVEX.Battle
                 // melee.
                 anim.SetTrigger("Attack2");
                 isStep1 = true;
+                isHitStep2 = false;
                 PlaySound2(clip2);
             }
             else if (Mathf.Abs(_distance) <= AttackRange)
@@ -115,11 +117,12 @@ namespace BRITEVEX.Battle
         private void AttackStep2()
         {
             var _distance1 = heroPlayer.transform.position.x - HammerBone.x;
-            // Hits only a grounded hero within 0.1 horizontally of the hammer bone. Because it
-            // runs each frame of Attack2, it can hit more than once.
-            if(Mathf.Abs(_distance1) < 0.1f && heroPlayer.isGround)
+            // Hits only a grounded hero within 0.1 horizontally of the hammer bone. It runs each
+            // frame of Attack2, but a swing hits at most once.
+            if(!isHitStep2 && Mathf.Abs(_distance1) < 0.1f && heroPlayer.isGround)
             {
                 heroPlayer.TakeDamage(damage);
+                isHitStep2 = true;
             }
         }
         public override void OnHitAttack()

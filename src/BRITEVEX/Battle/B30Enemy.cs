@@ -246,9 +246,8 @@ namespace BRITEVEX.Battle
         {
             // Dash speed is twice run speed in the facing direction. Vertical velocity is zeroed.
             rigid.velocity = new Vector2((isFacingRight ? runSpeed * 2 : -(runSpeed * 2)), 0f);
-            // _distance is signed from the last MoveAndAttack, so a hero behind the boss
-            // (negative) also counts as in range.
-            if (_distance <= AttackRange)
+            // _distance is the hero's x offset from the last MoveAndAttack.
+            if (Mathf.Abs(_distance) <= AttackRange)
             {
                 heroPlayer.TakeDamage(damage);
                 step = 1;

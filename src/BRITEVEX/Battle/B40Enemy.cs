@@ -94,8 +94,6 @@ namespace BRITEVEX.Battle
 
 			if (isAlive)
 			{
-				// timeToAttack goes up twice in each frame, so the cooldown runs out in half the
-				// table time.
 				timeToAttack += Time.deltaTime;
 
 				float directionHero = (heroPlayer.transform.position.x - transform.position.x);
@@ -108,7 +106,6 @@ namespace BRITEVEX.Battle
 					Flip();
 				}
 
-				timeToAttack += Time.deltaTime;
 				if (step == 1)
 				{
 					// _distance is not set anywhere in this file, so it holds whatever value the
