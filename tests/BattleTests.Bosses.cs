@@ -58,6 +58,26 @@ namespace Tests
         }
 
         [Fact]
+        public void AGunKillOfAnEnemyWithItsOwnTakeDamageCountsForTheGun()
+        {
+            Battle(world: 4);
+            Run("press btnRight");
+            Run("release btnRight");
+            foreach (var name in new[] { CONSTANTS.EnemyName.A5, CONSTANTS.EnemyName.B20 })
+            {
+                var e = Spawn(name, 3f);
+                Set(e, "currentHitPoint", 1f);
+                int gun = bm.killEnemyWeapon2;
+                Run("press btnAttack2");
+                Engine.Run(0.5f);
+                Run("release btnAttack2");
+                Assert.False(e.isAlive, name.ToString());
+                Assert.Equal(gun + 1, bm.killEnemyWeapon2);
+                Engine.Run(1.5f);
+            }
+        }
+
+        [Fact]
         public void TheHammerHitsTheHeroOncePerSwing()
         {
             Battle();
@@ -84,6 +104,45 @@ namespace Tests
             b40.timeToAttack = 0f;
             Engine.Run(1f);
             Assert.Equal(1f, b40.timeToAttack, 1);
+        }
+
+        [Fact]
+        public void ASecondBarrierHitEndsTheBarrierVolleyForTheCharge()
+        {
+            Battle(world: 2);
+            Hero.transform.position = new Vector3(-6.5f, Hero.transform.position.y, 0f);
+            var b20 = Spawn(CONSTANTS.EnemyName.B20, 1.5f);
+            // One barrier of an earlier volley hit; the melee swing starts a new volley.
+            Set(b20, "countStep2", 1);
+            Until(() => b20.anim.CurrentState == "Attack_Run", 10f);
+            Assert.Equal("Attack_Run", b20.anim.CurrentState);
+            bool barrier = false;
+            for (int i = 0; i < 60; i++)
+            {
+                Engine.Step(1);
+                barrier |= b20.anim.CurrentState == "Attack2" || Object.FindObjectsOfType<VFXAttack2B20>().Length > 0;
+            }
+            Assert.False(barrier);
+        }
+
+        [Fact]
+        public void ALaserVolleyThatMissesEndsInACharge()
+        {
+            Battle(world: 2, player: p => p.levelHealth = 20);
+            var b20 = Spawn(CONSTANTS.EnemyName.B20, 1.5f);
+            b20.TakeDamage(Hp(b20) * 0.6f);
+            foreach (bool far in new[] { false, true })
+            {
+                // Its rage swing lands; it hides, reappears and fires a volley of lasers, the second
+                // time from out of their reach.
+                Until(() => b20.anim.CurrentState == "Attack2Rage", 15f);
+                if (far) b20.transform.position = Hero.transform.position + new Vector3(40f, 0f, 0f);
+                Until(() => b20.anim.CurrentState == "Hide2" || b20.anim.CurrentState == "Attack_Run", 5f);
+                Assert.Equal(far ? "Attack_Run" : "Hide2", b20.anim.CurrentState);
+            }
+            float gap = Mathf.Abs(b20.transform.position.x - Hero.transform.position.x);
+            Engine.Run(1f);
+            Assert.True(Mathf.Abs(b20.transform.position.x - Hero.transform.position.x) < gap - 1f);
         }
     }
 }

@@ -260,7 +260,7 @@ namespace BRITEVEX.Battle
 			// as while hidden.
 			if (anim.GetCurrentAnimatorStateInfo (0).IsTag ("CantAttack"))
 				return false;
-            return base.TakeDamage(amount, critical, stillCombo,isWeapon2=false);
+            return base.TakeDamage(amount, critical, stillCombo,isWeapon2);
 
 		}
         IEnumerator Hide()

@@ -136,8 +136,8 @@ namespace BRITEVEX.Battle
 
             ShowBarHitPoint();
 
-            // Keeps a Step2 handle so ProjectOnHit can stop it. The StartCoroutine calls below
-            // start fresh instances, so stopping this handle does not stop those.
+            // Keeps a Step2 handle so ProjectOnHit can stop it; OnHitAttack points it at each Step2
+            // it starts.
             coroutine = Step2();
         }
 
@@ -239,7 +239,7 @@ namespace BRITEVEX.Battle
             else
             {
                 // Phase 2 waits while the Step3 and laser sequence runs; isAttack2Rage is cleared
-                // only once a laser hits the hero.
+                // when the volley ends in a charge or the boss reappears.
                 if (isAttack2Rage)
                     return;
 
@@ -319,7 +319,7 @@ namespace BRITEVEX.Battle
                         isAttack2 = true;
                         countStep1 = 0;
 
-                        StartCoroutine(Step2());
+                        StartCoroutine(coroutine = Step2());
                         return;
                     }
                 }
@@ -329,7 +329,7 @@ namespace BRITEVEX.Battle
                     isAttack2 = true;
                     countStep1 = 0;
 
-                    StartCoroutine(Step2());
+                    StartCoroutine(coroutine = Step2());
                 }
             }
             else
@@ -564,6 +564,7 @@ namespace BRITEVEX.Battle
         IEnumerator CreateProjectile()
         {
             anim.ResetTrigger("Appear");
+            isAttack2MoHit = false;
 
             PlaySound2(attackLazer);
 
@@ -595,6 +596,7 @@ namespace BRITEVEX.Battle
             if (!isAttack2MoHit)
             {
                 anim.SetTrigger("RunAttackRage");
+                isAttack2Rage = false;
             }
             else
             {
@@ -617,8 +619,8 @@ namespace BRITEVEX.Battle
             {
                 heroPlayer.TakeDamage(damage);
 
-                // Set on a laser hit and never cleared in this class, so after the first hit every
-                // later volley takes the hide-and-reappear path.
+                // Set on a laser hit; each volley clears it, so only a volley that hits takes the
+                // hide-and-reappear path.
                 isAttack2MoHit = true;
             }
         }
@@ -631,9 +633,7 @@ namespace BRITEVEX.Battle
                 return false;
             }
 
-            // isWeapon2 = false is an assignment inside the call, so the base always receives
-            // false.
-            base.TakeDamage(amount, critical, stillCombo, isWeapon2 = false);
+            base.TakeDamage(amount, critical, stillCombo, isWeapon2);
 
             if (anim.GetCurrentAnimatorStateInfo(0).IsName("ChangeState2"))
             {
