@@ -63,7 +63,7 @@ namespace Tests
             Battle(world: 4);
             Run("press btnRight");
             Run("release btnRight");
-            foreach (var name in new[] { CONSTANTS.EnemyName.A5, CONSTANTS.EnemyName.B20 })
+            foreach (var name in new[] { CONSTANTS.EnemyName.A2, CONSTANTS.EnemyName.A5, CONSTANTS.EnemyName.B20 })
             {
                 var e = Spawn(name, 3f);
                 Set(e, "currentHitPoint", 1f);

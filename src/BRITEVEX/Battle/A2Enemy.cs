@@ -176,9 +176,7 @@ namespace BRITEVEX.Battle
         }
         public override bool TakeDamage(float amount, bool critical, bool stillCombo,bool isWeapon2 = false)
 		{
-            // isWeapon2 is assigned false inside the call, so the base call always gets false
-            // whatever the caller passed.
-            base.TakeDamage(amount, critical, stillCombo,isWeapon2=false);
+            base.TakeDamage(amount, critical, stillCombo,isWeapon2);
             if (!isAlive)
 				return false;
             // The first hit while grounded starts the ascent with gravity off. A hit while
