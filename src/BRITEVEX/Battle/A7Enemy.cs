@@ -57,7 +57,7 @@ namespace BRITEVEX.Battle
             // Flies at 1.5 times the table bullet speed; the first callback hits the hero and the
             // second hits the ground.
             bullet.GetComponent<ProjectileObject>().FlyTranslate(heroPlayer.transform.position, speedLazer * 1.5f
-                , ProjectOnHit, ProjectOnHit2, isFacingRight);
+                , ProjectOnHit, ProjectOnGround, isFacingRight);
             // Clears out a shot that never reaches a target after 3 seconds.
             bullet.GetComponent<ProjectileObject>().AutoDestroyAfter(3f);
         }
@@ -77,7 +77,7 @@ namespace BRITEVEX.Battle
 
             }
         }
-        private void ProjectOnHit2(ProjectileObject obj)
+        private void ProjectOnGround(ProjectileObject obj)
         {
             GameObject bullet = BattleManager.ins.CreateVFX("VFXBombGroundA5");
             // Lowers the ground blast by half a unit so it sits on the floor.

@@ -259,7 +259,7 @@ namespace BRITEVEX.Battle
 			bullet.transform.SetParent(BattleManager.ins.transform);
 			bullet.transform.rotation = LookAt2D(heroPlayer.transform.position - bullet.transform.position);
 			bullet.GetComponent<ProjectileObject>().FlyTranslate(heroPlayer.transform.position, bulletSpeed * 1.5f
-				, ProjectOnHit, ProjectOnHit2,isFacingRight);
+				, ProjectOnHit, ProjectOnGround,isFacingRight);
 			bullet.GetComponent<ProjectileObject>().AutoDestroyAfter(5);
 		}
 
@@ -289,7 +289,7 @@ namespace BRITEVEX.Battle
 				
 			}
 		}
-		private void ProjectOnHit2(ProjectileObject obj)
+		private void ProjectOnGround(ProjectileObject obj)
 		{
 			GameObject bullet = BattleManager.ins.CreateVFX("VFXBombGroundB40");
 			bullet.transform.position = obj.transform.position - CONSTANTS.halfOneY;

@@ -333,7 +333,7 @@ namespace BRITEVEX.Battle
 			bullet2.transform.localScale = posTarget.x > transform.position.x ? CONSTANTS.SubOne : CONSTANTS.One;
 			bullet2.transform.rotation = LookAt2D(posTarget - bullet2.transform.position);
 			bullet2.GetComponent<ProjectileObject>().FlyTranslate(posTarget, speedLazer * 1.5f
-				, null , ProjectOnHit3, isFacingRight);
+				, null , ProjectOnGround, isFacingRight);
 		}
 
 		public void ProjectOnHit(ProjectileObject obj)
@@ -375,7 +375,7 @@ namespace BRITEVEX.Battle
 			yield return null;
 		}
 
-		private void ProjectOnHit3(ProjectileObject obj)
+		private void ProjectOnGround(ProjectileObject obj)
 		{
 			GameObject bullet = BattleManager.ins.CreateVFX("VFXBombGroundZ2");
 			bullet.transform.position = new Vector3( posTarget.x, -1.08f , 0);
