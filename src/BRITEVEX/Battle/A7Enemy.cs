@@ -71,18 +71,18 @@ namespace BRITEVEX.Battle
             if (heroPlayer != null && heroPlayer.isAlive)
             {
                 heroPlayer.TakeDamage(damage, false);
-                GameObject bullet = BattleManager.ins.CreateVFX("VFXBombA5");
-                bullet.transform.position = heroPlayer.transform.position;
-                bullet.transform.SetParent(BattleManager.ins.transform);
+                GameObject effect = BattleManager.ins.CreateVFX("VFXBombA5");
+                effect.transform.position = heroPlayer.transform.position;
+                effect.transform.SetParent(BattleManager.ins.transform);
 
             }
         }
         private void ProjectOnGround(ProjectileObject obj)
         {
-            GameObject bullet = BattleManager.ins.CreateVFX("VFXBombGroundA5");
+            GameObject effect = BattleManager.ins.CreateVFX("VFXBombGroundA5");
             // Lowers the ground blast by half a unit so it sits on the floor.
-            bullet.transform.position = obj.transform.position - CONSTANTS.halfOneY;
-            bullet.transform.SetParent(BattleManager.ins.transform);
+            effect.transform.position = obj.transform.position - CONSTANTS.halfOneY;
+            effect.transform.SetParent(BattleManager.ins.transform);
         }
 
       

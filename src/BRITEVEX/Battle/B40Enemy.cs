@@ -283,17 +283,17 @@ namespace BRITEVEX.Battle
 			if (heroPlayer != null && heroPlayer.isAlive)
 			{
 				heroPlayer.TakeDamage(damage, false);
-				GameObject bullet = BattleManager.ins.CreateVFX("VFXBombA5");
-				bullet.transform.position = heroPlayer.transform.position;
-				bullet.transform.SetParent(BattleManager.ins.transform);
+				GameObject effect = BattleManager.ins.CreateVFX("VFXBombA5");
+				effect.transform.position = heroPlayer.transform.position;
+				effect.transform.SetParent(BattleManager.ins.transform);
 				
 			}
 		}
 		private void ProjectOnGround(ProjectileObject obj)
 		{
-			GameObject bullet = BattleManager.ins.CreateVFX("VFXBombGroundB40");
-			bullet.transform.position = obj.transform.position - CONSTANTS.halfOneY;
-			bullet.transform.SetParent(BattleManager.ins.transform);
+			GameObject effect = BattleManager.ins.CreateVFX("VFXBombGroundB40");
+			effect.transform.position = obj.transform.position - CONSTANTS.halfOneY;
+			effect.transform.SetParent(BattleManager.ins.transform);
 		}
 
 		public override void Die()

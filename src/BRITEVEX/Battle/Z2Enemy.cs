@@ -344,10 +344,10 @@ namespace BRITEVEX.Battle
 				heroPlayer.TakeDamage(damage, false);
 			}
 			
-			GameObject bullet = BattleManager.ins.CreateVFX("VFXBombA2");
+			GameObject effect = BattleManager.ins.CreateVFX("VFXBombA2");
 			// Reads heroPlayer even if the null check above failed.
-			bullet.transform.position = heroPlayer.transform.position + CONSTANTS.halfOneY;
-			bullet.transform.SetParent(BattleManager.ins.transform);
+			effect.transform.position = heroPlayer.transform.position + CONSTANTS.halfOneY;
+			effect.transform.SetParent(BattleManager.ins.transform);
 		}
 		
 		public void ProjectOnHit2()
@@ -377,11 +377,11 @@ namespace BRITEVEX.Battle
 
 		private void ProjectOnGround(ProjectileObject obj)
 		{
-			GameObject bullet = BattleManager.ins.CreateVFX("VFXBombGroundZ2");
-			bullet.transform.position = new Vector3( posTarget.x, -1.08f , 0);
-			bullet.transform.SetParent(BattleManager.ins.transform);
+			GameObject effect = BattleManager.ins.CreateVFX("VFXBombGroundZ2");
+			effect.transform.position = new Vector3( posTarget.x, -1.08f , 0);
+			effect.transform.SetParent(BattleManager.ins.transform);
 
-			SpawnEnemyManager.ins.SpawnEnemy2(CONSTANTS.EnemyName.A8,levelA8, bullet.transform.position);
+			SpawnEnemyManager.ins.SpawnEnemy2(CONSTANTS.EnemyName.A8,levelA8, effect.transform.position);
 		}
 
 		private Quaternion LookAt2D(Vector2 forwards)
