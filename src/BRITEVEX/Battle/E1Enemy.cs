@@ -119,9 +119,9 @@ namespace BRITEVEX.Battle
 
             // The int overload of Random.Range gives 0 or 1, so each attack animation has an even
             // chance.
-            float d = Random.Range(0, 2);
+            float rand = Random.Range(0, 2);
 
-            if (d > 0)
+            if (rand > 0)
             {
                 anim.SetTrigger("Attack");
             }

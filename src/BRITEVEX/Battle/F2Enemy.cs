@@ -91,8 +91,8 @@ namespace BRITEVEX.Battle
                 {
                     pos = _leftDistance;
                 }
-                float aa = pos - this.transform.position.x;
-                if (aa > 0)
+                float distance = pos - this.transform.position.x;
+                if (distance > 0)
                 {
                     if (!isFacingRight)
                     {
@@ -112,8 +112,8 @@ namespace BRITEVEX.Battle
                 // within one step.
                 if (transform.position.x == pos)
                 {
-                    float q = heroPlayer.transform.position.x - this.transform.position.x;
-                    if (q > 0)
+                    float distanceToHero = heroPlayer.transform.position.x - this.transform.position.x;
+                    if (distanceToHero > 0)
                     {
                         if (!isFacingRight)
                         {
@@ -155,8 +155,8 @@ namespace BRITEVEX.Battle
             {
                 return;
             }
-            float a = heroPlayer.transform.position.x - this.transform.position.x;
-            if (a > 0)
+            float distanceToHero = heroPlayer.transform.position.x - this.transform.position.x;
+            if (distanceToHero > 0)
             {
                 if (!isFacingRight)
                 {

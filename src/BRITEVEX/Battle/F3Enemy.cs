@@ -94,8 +94,8 @@ namespace BRITEVEX.Battle
                 {
                     pos = _leftDistance;
                 }
-                float aa = pos - this.transform.position.x;
-                if (aa > 0)
+                float distance = pos - this.transform.position.x;
+                if (distance > 0)
                 {
                     if (!isFacingRight)
                     {
@@ -116,8 +116,8 @@ namespace BRITEVEX.Battle
                 // MoveTowards snaps exactly onto the target, so exact equality ends the approach.
                 if (transform.position.x == pos)
                 {
-                    float q = heroPlayer.transform.position.x - this.transform.position.x;
-                    if (q > 0)
+                    float distanceToHero = heroPlayer.transform.position.x - this.transform.position.x;
+                    if (distanceToHero > 0)
                     {
                         if (!isFacingRight)
                         {
@@ -138,8 +138,8 @@ namespace BRITEVEX.Battle
             }
             else if (isAttack)
             {
-                float a = heroPlayer.transform.position.x - this.transform.position.x;
-                if (a > 0)
+                float distanceToHero = heroPlayer.transform.position.x - this.transform.position.x;
+                if (distanceToHero > 0)
                 {
                     if (!isFacingRight)
                     {

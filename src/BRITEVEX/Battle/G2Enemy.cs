@@ -110,9 +110,9 @@ namespace BRITEVEX.Battle
                     {
                         pos = min;
                     }
-                    float a = pos - transform.position.x;
+                    float distance = pos - transform.position.x;
 
-                    if (a > 0)
+                    if (distance > 0)
                     {
                         if (!isFacingRight)
                             Flip();
@@ -151,22 +151,22 @@ namespace BRITEVEX.Battle
                 }
                 else if (stepAttack == 2)
                 {
-                    float a = heroPlayer.transform.position.x - transform.position.x;
-                    float velocity = (Mathf.Abs(a) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
-                    if (a >= 0 && !isFacingRight)
+                    float distanceToHero = heroPlayer.transform.position.x - transform.position.x;
+                    float velocity = (Mathf.Abs(distanceToHero) > 3.5f ? runSpeed : walkSpeed) * Time.deltaTime;
+                    if (distanceToHero >= 0 && !isFacingRight)
                     {
                         Flip();
                     }
-                    else if (a < 0 && isFacingRight)
+                    else if (distanceToHero < 0 && isFacingRight)
                     {
                         Flip();
                     }
-                    if (Mathf.Abs(a) > AttackRange2)
+                    if (Mathf.Abs(distanceToHero) > AttackRange2)
                     {
                         if (!anim.GetCurrentAnimatorStateInfo(0).IsTag("Attack"))
                         {
                             transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), velocity);
-                            anim.SetFloat("Move", Mathf.Abs(a));
+                            anim.SetFloat("Move", Mathf.Abs(distanceToHero));
                         }
 
                     }

@@ -69,8 +69,8 @@ namespace BRITEVEX.Battle
             {
 
                 float velocity = (runSpeed + 0.5f) * Time.deltaTime;
-                float _a = heroPlayer.transform.position.x - transform.position.x;
-                if (Mathf.Abs(_a) > AttackRange2 - 0.5f)
+                float distance = heroPlayer.transform.position.x - transform.position.x;
+                if (Mathf.Abs(distance) > AttackRange2 - 0.5f)
                 {
                     transform.position = Vector2.MoveTowards(transform.position, new Vector2(heroPlayer.transform.position.x, transform.position.y), velocity);
                 }
