@@ -79,32 +79,32 @@ namespace BRITEVEX.Battle
 
             if (isFindTarget)
             {
-                var distanceRigh = heroPlayer.transform.position.x + AttackRange;
+                var posRight = heroPlayer.transform.position.x + AttackRange;
 
-                var distanceLeft = heroPlayer.transform.position.x - AttackRange;
+                var posLeft = heroPlayer.transform.position.x - AttackRange;
 
                 // If the left stand point falls at or beyond the left bound from GetPosGave, only
                 // the right one is usable, and the reverse for the right bound below.
-                if (distanceLeft <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
-                    distanceLeft = distanceRigh;
+                    posLeft = posRight;
                 }
 
-                if (BattleManager.ins.GetPosGave().y <= distanceRigh)
+                if (BattleManager.ins.GetPosGave().y <= posRight)
                 {
-                    distanceRigh = distanceLeft;
+                    posRight = posLeft;
                 }
 
                 // Picks whichever stand point is nearer to the enemy; on a tie it takes the left
                 // one.
-                if (Mathf.Abs(distanceRigh - transform.position.x) <
-                    Mathf.Abs(distanceLeft - transform.position.x))
+                if (Mathf.Abs(posRight - transform.position.x) <
+                    Mathf.Abs(posLeft - transform.position.x))
                 {
-                    pos = distanceRigh;
+                    pos = posRight;
                 }
                 else
                 {
-                    pos = distanceLeft;
+                    pos = posLeft;
                 }
 
                 var distance = pos - transform.position.x;

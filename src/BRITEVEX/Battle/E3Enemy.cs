@@ -103,28 +103,28 @@ namespace BRITEVEX.Battle
 
             if (isFindTarget)
             {
-                var distanceRigh = heroPlayer.transform.position.x + AttackRange;
+                var posRight = heroPlayer.transform.position.x + AttackRange;
 
-                var distanceLeft = heroPlayer.transform.position.x - AttackRange;
+                var posLeft = heroPlayer.transform.position.x - AttackRange;
 
-                if (distanceLeft <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
-                    distanceLeft = distanceRigh;
+                    posLeft = posRight;
                 }
 
-                if (BattleManager.ins.GetPosGave().y <= distanceRigh)
+                if (BattleManager.ins.GetPosGave().y <= posRight)
                 {
-                    distanceRigh = distanceLeft;
+                    posRight = posLeft;
                 }
 
-                if (Mathf.Abs(distanceRigh - transform.position.x) <
-                    Mathf.Abs(distanceLeft - transform.position.x))
+                if (Mathf.Abs(posRight - transform.position.x) <
+                    Mathf.Abs(posLeft - transform.position.x))
                 {
-                    pos = distanceRigh;
+                    pos = posRight;
                 }
                 else
                 {
-                    pos = distanceLeft;
+                    pos = posLeft;
                 }
 
                 var distance = pos - transform.position.x;

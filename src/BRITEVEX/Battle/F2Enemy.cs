@@ -69,27 +69,27 @@ namespace BRITEVEX.Battle
             if (isFindTarget)
             {
                 // Candidate firing spots are AttackRange to the right or left of the hero.
-                float _rightDistance = heroPlayer.transform.position.x + AttackRange;
-                float _leftDistance = heroPlayer.transform.position.x - AttackRange;
+                float posRight = heroPlayer.transform.position.x + AttackRange;
+                float posLeft = heroPlayer.transform.position.x - AttackRange;
                 // GetPosGave holds the left bound in x and the right bound in y. A spot past a
                 // bound is swapped for the other side. If both are out, both end up as the other's
                 // original value.
-                if (_leftDistance <= BattleManager.ins.GetPosGave().x)
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
-                    _leftDistance = _rightDistance;
+                    posLeft = posRight;
                 }
-                if (_rightDistance >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGave().y)
                 {
-                    _rightDistance = _leftDistance;
+                    posRight = posLeft;
                 }
                 // The closer of the two spots wins. On a tie the left spot is used.
-                if (Mathf.Abs(_rightDistance - this.transform.position.x) < Mathf.Abs(_leftDistance - this.transform.position.x))
+                if (Mathf.Abs(posRight - this.transform.position.x) < Mathf.Abs(posLeft - this.transform.position.x))
                 {
-                    pos = _rightDistance;
+                    pos = posRight;
                 }
                 else
                 {
-                    pos = _leftDistance;
+                    pos = posLeft;
                 }
                 float distance = pos - this.transform.position.x;
                 if (distance > 0)

@@ -76,23 +76,23 @@ namespace BRITEVEX.Battle
             }
             if (isFindTarget)
             {
-                float _rightDistance = heroPlayer.transform.position.x + AttackRange;
-                float _leftDistance = heroPlayer.transform.position.x - AttackRange;
-                if (_leftDistance <= BattleManager.ins.GetPosGave().x)
+                float posRight = heroPlayer.transform.position.x + AttackRange;
+                float posLeft = heroPlayer.transform.position.x - AttackRange;
+                if (posLeft <= BattleManager.ins.GetPosGave().x)
                 {
-                    _leftDistance = _rightDistance;
+                    posLeft = posRight;
                 }
-                if (_rightDistance >= BattleManager.ins.GetPosGave().y)
+                if (posRight >= BattleManager.ins.GetPosGave().y)
                 {
-                    _rightDistance = _leftDistance;
+                    posRight = posLeft;
                 }
-                if (Mathf.Abs(_rightDistance - this.transform.position.x) < Mathf.Abs(_leftDistance - this.transform.position.x))
+                if (Mathf.Abs(posRight - this.transform.position.x) < Mathf.Abs(posLeft - this.transform.position.x))
                 {
-                    pos = _rightDistance;
+                    pos = posRight;
                 }
                 else
                 {
-                    pos = _leftDistance;
+                    pos = posLeft;
                 }
                 float distance = pos - this.transform.position.x;
                 if (distance > 0)

@@ -135,27 +135,27 @@ namespace BRITEVEX.Battle
 				}
 				// Targets a point AttackRange from the hero on either side, using the other side
 				// when one falls outside the bounds from GetPosGave.
-				float posSpawnDistance = heroPlayer.transform.position.x + AttackRange;
-				float posSpawnDistance2 = heroPlayer.transform.position.x - AttackRange;
-				if (posSpawnDistance2 <= BattleManager.ins.GetPosGave().x)
+				float posRight = heroPlayer.transform.position.x + AttackRange;
+				float posLeft = heroPlayer.transform.position.x - AttackRange;
+				if (posLeft <= BattleManager.ins.GetPosGave().x)
 				{
-					posSpawnDistance2 = posSpawnDistance;
+					posLeft = posRight;
 				}
 				
-				if (posSpawnDistance >= BattleManager.ins.GetPosGave().y)
+				if (posRight >= BattleManager.ins.GetPosGave().y)
 				{
-					posSpawnDistance = posSpawnDistance2;
+					posRight = posLeft;
 				}
 
 				// Picks whichever target point is nearer.
-				if ((Mathf.Abs(posSpawnDistance - transform.position.x)) <
-				    (Mathf.Abs(posSpawnDistance2 - transform.position.x)))
+				if ((Mathf.Abs(posRight - transform.position.x)) <
+				    (Mathf.Abs(posLeft - transform.position.x)))
 				{
-					pos = posSpawnDistance;
+					pos = posRight;
 				}
 				else
 				{
-					pos = posSpawnDistance2;
+					pos = posLeft;
 				}
 				
 				float directionHero = (pos - transform.position.x);
