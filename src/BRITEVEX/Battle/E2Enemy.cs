@@ -197,12 +197,12 @@ namespace BRITEVEX.Battle
                 Flip();
             }
 
-            var idProject = BattleManager.ins.CreateProjectile(nameWeapon);
-            idProject.transform.position = ShootBoneMap2;
+            var weaponProjectile = BattleManager.ins.CreateProjectile(nameWeapon);
+            weaponProjectile.transform.position = ShootBoneMap2;
             // A mirrored scale is used when facing right, so the sprite art must point left.
-            idProject.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            idProject.transform.SetParent(BattleManager.ins.transform);
-            var project = idProject.GetComponent<ProjectileObject>();
+            weaponProjectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            weaponProjectile.transform.SetParent(BattleManager.ins.transform);
+            var project = weaponProjectile.GetComponent<ProjectileObject>();
             project.FlyToPostionM2(heroPlayer.transform.position, ProjectOnHit);
         }
 
@@ -230,28 +230,28 @@ namespace BRITEVEX.Battle
                 Flip();
             }
 
-            var idProject = BattleManager.ins.CreateProjectile(nameWeapon);
-            idProject.transform.position = ShootBoneMap2;
-            idProject.transform.rotation = Quaternion.Euler(0, 0, -45f);
-            idProject.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            idProject.transform.SetParent(BattleManager.ins.transform);
-            var project = idProject.GetComponent<ProjectileObject>();
+            var weaponProjectile = BattleManager.ins.CreateProjectile(nameWeapon);
+            weaponProjectile.transform.position = ShootBoneMap2;
+            weaponProjectile.transform.rotation = Quaternion.Euler(0, 0, -45f);
+            weaponProjectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            weaponProjectile.transform.SetParent(BattleManager.ins.transform);
+            var project = weaponProjectile.GetComponent<ProjectileObject>();
             project.FlyToPostionE2(heroPlayer.transform.position, ProjectOnHit, 1f, 19, 7);
 
-            var idProject1 = BattleManager.ins.CreateProjectile(nameWeapon);
-            idProject1.transform.position = ShootBoneMap2;
-            idProject1.transform.rotation = Quaternion.Euler(0, 0, 0);
-            idProject1.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            idProject1.transform.SetParent(BattleManager.ins.transform);
-            var project1 = idProject1.GetComponent<ProjectileObject>();
+            var weaponProjectile1 = BattleManager.ins.CreateProjectile(nameWeapon);
+            weaponProjectile1.transform.position = ShootBoneMap2;
+            weaponProjectile1.transform.rotation = Quaternion.Euler(0, 0, 0);
+            weaponProjectile1.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            weaponProjectile1.transform.SetParent(BattleManager.ins.transform);
+            var project1 = weaponProjectile1.GetComponent<ProjectileObject>();
             project1.FlyToPostionE2(heroPlayer.transform.position, ProjectOnHit, 1f, 17, 6);
 
-            var idProject2 = BattleManager.ins.CreateProjectile(nameWeapon);
-            idProject2.transform.position = ShootBoneMap2;
-            idProject2.transform.rotation = Quaternion.Euler(0, 0, 45f);
-            idProject2.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            idProject2.transform.SetParent(BattleManager.ins.transform);
-            var project2 = idProject2.GetComponent<ProjectileObject>();
+            var weaponProjectile2 = BattleManager.ins.CreateProjectile(nameWeapon);
+            weaponProjectile2.transform.position = ShootBoneMap2;
+            weaponProjectile2.transform.rotation = Quaternion.Euler(0, 0, 45f);
+            weaponProjectile2.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            weaponProjectile2.transform.SetParent(BattleManager.ins.transform);
+            var project2 = weaponProjectile2.GetComponent<ProjectileObject>();
             project2.FlyToPostionE2(heroPlayer.transform.position, ProjectOnHit, 1f, 16, 5);
         }
 

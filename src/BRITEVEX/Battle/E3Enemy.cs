@@ -207,11 +207,11 @@ namespace BRITEVEX.Battle
             // Here the sound plays when the shot is released, not when the attack trigger is set.
             PlaySound(attackClip);
 
-            var idProject = BattleManager.ins.CreateProjectile(nameWeapon3);
-            idProject.transform.position = ShootBoneMap2;
-            idProject.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
-            idProject.transform.SetParent(BattleManager.ins.transform);
-            var project = idProject.GetComponent<ProjectileObject>();
+            var weaponProjectile = BattleManager.ins.CreateProjectile(nameWeapon3);
+            weaponProjectile.transform.position = ShootBoneMap2;
+            weaponProjectile.transform.localScale = isFacingRight ? CONSTANTS.SubOne : CONSTANTS.One;
+            weaponProjectile.transform.SetParent(BattleManager.ins.transform);
+            var project = weaponProjectile.GetComponent<ProjectileObject>();
             // This projectile aims at the hero's head position instead of the hero's transform.
             project.FlyToPostionE3(heroPlayer.HeadPosition, ProjectOnHit);
         }
