@@ -19,9 +19,9 @@ namespace BRITEVEX.Battle
         private Vector2 nextPos;
         [SerializeField] F6Enemy_2[] child;
         private bool isCheck;
-        private Vector2 x1 = new Vector2(-14.5f, -4);
-        private Vector2 x2 = new Vector2(2f, -4);
-        private Vector2 x3 = new Vector2(15f, -4);
+        private Vector2 targetPos1 = new Vector2(-14.5f, -4);
+        private Vector2 targetPos2 = new Vector2(2f, -4);
+        private Vector2 targetPos3 = new Vector2(15f, -4);
         private float speed = 5f;
         private float arcHeight = 4.5f;
         public override void LauchEnemy(int level, CONSTANTS.Difficulty diff, bool isSpawnHealth, Vector3 pos)
@@ -38,15 +38,15 @@ namespace BRITEVEX.Battle
             // previous targetPos.
             if (transform.position.x == -5f)
             {
-                targetPos = x1;
+                targetPos = targetPos1;
             }
             else if (transform.position.x == 12)
             {
-                targetPos = x2;
+                targetPos = targetPos2;
             }
             else if (transform.position.x == 25)
             {
-                targetPos = x3;
+                targetPos = targetPos3;
             }
             // Gravity stays off so the scripted arc controls position.
             if (rigid != null)
