@@ -33,7 +33,7 @@ namespace BRITEVEX.Battle
         int countStep2;
         bool IsRage;
         float timeAttackRun = 0f;
-        bool isAttack2MoHit;
+        bool isLaserHit;
 
         /// <summary>
         /// isRage is computed from current health, while IsRage is the flag PullOn sets. Below half
@@ -564,7 +564,7 @@ namespace BRITEVEX.Battle
         IEnumerator CreateProjectile()
         {
             anim.ResetTrigger("Appear");
-            isAttack2MoHit = false;
+            isLaserHit = false;
 
             PlaySound2(attackLazer);
 
@@ -593,7 +593,7 @@ namespace BRITEVEX.Battle
 
             // If no laser hit, the boss charges; after any hit it hides 2.5 s and reappears on the
             // hero, ending the rage sequence.
-            if (!isAttack2MoHit)
+            if (!isLaserHit)
             {
                 anim.SetTrigger("RunAttackRage");
                 isAttack2Rage = false;
@@ -621,7 +621,7 @@ namespace BRITEVEX.Battle
 
                 // Set on a laser hit; each volley clears it, so only a volley that hits takes the
                 // hide-and-reappear path.
-                isAttack2MoHit = true;
+                isLaserHit = true;
             }
         }
 
