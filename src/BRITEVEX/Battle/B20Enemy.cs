@@ -145,9 +145,7 @@ namespace BRITEVEX.Battle
         {
             float distance = heroPlayer.transform.position.x - transform.position.x;
 
-            float speed = runSpeed;
-
-            float _speed = speed * Time.deltaTime;
+            float _speed = runSpeed * Time.deltaTime;
 
             // Chasing continues down to 1.25 inside AttackRange, closer than the point where
             // attacks start.
