@@ -98,27 +98,27 @@ namespace BRITEVEX.Battle
             }
 
             // Spawned at the hidden position first. LauchEnemy then receives the real holdPos.
-            UnitEnemyObject _temp = SimplePool.Spawn(CreateEnemy(type.ToString()), CONSTANTS.SpawnHidePosition, Quaternion.identity).GetComponent<UnitEnemyObject>();
+            UnitEnemyObject enemy = SimplePool.Spawn(CreateEnemy(type.ToString()), CONSTANTS.SpawnHidePosition, Quaternion.identity).GetComponent<UnitEnemyObject>();
 
             // Each type gets its own spawn x source and y height. Any unlisted type uses pos with
             // y = -0.2.
-            if (_temp.type == CONSTANTS.EnemyType.Fly)
+            if (enemy.type == CONSTANTS.EnemyType.Fly)
             {
                 holdPos = new Vector3(pos, 0);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Falling)
+            else if (enemy.type == CONSTANTS.EnemyType.Falling)
             {
                 holdPos = new Vector3(pos, 0.3f);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Land)
+            else if (enemy.type == CONSTANTS.EnemyType.Land)
             {
                 holdPos = new Vector3(posLand, -1f);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Tower)
+            else if (enemy.type == CONSTANTS.EnemyType.Tower)
             {
                 holdPos = new Vector3(posTower, -0.5f);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Fish)
+            else if (enemy.type == CONSTANTS.EnemyType.Fish)
             {
                 holdPos = new Vector3(posFish, -4);
             }
@@ -126,9 +126,9 @@ namespace BRITEVEX.Battle
             {
                 holdPos = new Vector3(pos, -0.2f);
             }
-            _temp.LauchEnemy(level, diff, isSpawnHealth, holdPos);
+            enemy.LauchEnemy(level, diff, isSpawnHealth, holdPos);
 
-            if (!enemies.Contains(_temp)) enemies.Add(_temp);
+            if (!enemies.Contains(enemy)) enemies.Add(enemy);
 
         }
 
@@ -166,25 +166,25 @@ namespace BRITEVEX.Battle
             posTower = (minArena + maxArena) / 2;
             posFish = maxArena - 5;
 
-            UnitEnemyObject _temp = SimplePool.Spawn(CreateEnemy(type.ToString()), CONSTANTS.SpawnHidePosition, Quaternion.identity).GetComponent<UnitEnemyObject>();
+            UnitEnemyObject enemy = SimplePool.Spawn(CreateEnemy(type.ToString()), CONSTANTS.SpawnHidePosition, Quaternion.identity).GetComponent<UnitEnemyObject>();
 
-            if (_temp.type == CONSTANTS.EnemyType.Fly)
+            if (enemy.type == CONSTANTS.EnemyType.Fly)
             {
                 holdPos = new Vector3(pos, 0);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Falling)
+            else if (enemy.type == CONSTANTS.EnemyType.Falling)
             {
                 holdPos = new Vector3(pos, 0.3f);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Land)
+            else if (enemy.type == CONSTANTS.EnemyType.Land)
             {
                 holdPos = new Vector3(posLand, -1f);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Tower)
+            else if (enemy.type == CONSTANTS.EnemyType.Tower)
             {
                 holdPos = new Vector3(posTower, -0.5f);
             }
-            else if (_temp.type == CONSTANTS.EnemyType.Fish)
+            else if (enemy.type == CONSTANTS.EnemyType.Fish)
             {
                 holdPos = new Vector3(posFish, -4);
             }
@@ -192,9 +192,9 @@ namespace BRITEVEX.Battle
             {
                 holdPos = new Vector3(pos, -0.2f);
             }
-            _temp.LauchEnemy(level, diff, isSpawnHealth, holdPos);
+            enemy.LauchEnemy(level, diff, isSpawnHealth, holdPos);
 
-            if (!enemies.Contains(_temp)) enemies.Add(_temp);
+            if (!enemies.Contains(enemy)) enemies.Add(enemy);
         }
 
 
@@ -203,8 +203,7 @@ namespace BRITEVEX.Battle
         /// </summary>
         public GameObject SpawnFirstEnemy(CONSTANTS.EnemyName type)
         {
-            GameObject _temp = CreateEnemy(type.ToString());
-            return _temp;
+            return CreateEnemy(type.ToString());
         }
 
         /// <summary>
@@ -232,15 +231,13 @@ namespace BRITEVEX.Battle
         public List<UnitEnemyObject> GetEnemyAliveStudent()
         {
             // Returns only living summons. B3Enemy uses this on death to kill its minions.
-            var alives = enemiesSpecial.FindAll(x1 => x1.isAlive == true);
-            return alives;
+            return enemiesSpecial.FindAll(x1 => x1.isAlive == true);
         }
 
         public GameObject CreateEnemy(string name)
         {
             // Returns null if no prefab with this name exists under Resources/Prefabs/Units/Enemy.
-            GameObject _tempe = Resources.Load(string.Format("Prefabs/Units/Enemy/{0}", name)) as GameObject;
-            return _tempe;
+            return Resources.Load(string.Format("Prefabs/Units/Enemy/{0}", name)) as GameObject;
         }
 
         #endregion
