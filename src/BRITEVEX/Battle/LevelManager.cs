@@ -129,31 +129,31 @@ namespace BRITEVEX.Battle
         }
 
         /// <summary>
-        /// Builds the three checkpoints for map indexMap of world a and replaces level.spawnLevel
+        /// Builds the three checkpoints for map indexMap of world worldIndex and replaces level.spawnLevel
         /// with them. Enemy levels are rolled again on every call, so two calls with the same
         /// arguments can give different levels but always the same times and types. The diff
         /// parameter hides the field of the same name, so the field is neither read nor changed
         /// here.
         /// </summary>
-        public void ApplyCheckPoint(int a, int indexMap, CONSTANTS.Difficulty diff)
+        public void ApplyCheckPoint(int worldIndex, int indexMap, CONSTANTS.Difficulty diff)
         {
-            // If a is not 1 to 4, dbLevel stays null and the first dbLevel[indexMap - 1] read
+            // If worldIndex is not 1 to 4, dbLevel stays null and the first dbLevel[indexMap - 1] read
             // throws a NullReferenceException.
             LevelDB[] dbLevel = null;
 
-            if (a == 1)
+            if (worldIndex == 1)
             {
                 dbLevel = dbLevelsMap1;
             }
-            else if (a == 2)
+            else if (worldIndex == 2)
             {
                 dbLevel = dbLevelsMap2;
             }
-            else if (a == 3)
+            else if (worldIndex == 3)
             {
                 dbLevel = dbLevelsMap3;
             }
-            else if (a == 4)
+            else if (worldIndex == 4)
             {
                 dbLevel = dbLevelsMap4;
             }
@@ -637,12 +637,12 @@ namespace BRITEVEX.Battle
         /// unlisted code falls back to M1, so a misspelt code in a table spawns M1 without any
         /// error.
         /// </summary>
-        public CONSTANTS.EnemyName ToEnum(string a)
+        public CONSTANTS.EnemyName ToEnum(string code)
         {
             // This default is what every unmatched code returns.
             CONSTANTS.EnemyName enemyName = CONSTANTS.EnemyName.M1;
 
-            switch (a)
+            switch (code)
             {
                 case "M1":
                     enemyName = CONSTANTS.EnemyName.M1;
