@@ -1458,10 +1458,10 @@ namespace BRITEVEX.Battle
         public virtual void LauchAttack(float damage, float x, float y)
         {
 
-            // index counts the enemies killed by this one swing, and that count feeds
+            // multiKill counts the enemies killed by this one swing, and that count feeds
             // countKillOneHit.
-            int index = 0;
-            List<UnitEnemyObject> ls = new List<UnitEnemyObject>();
+            int multiKill = 0;
+            List<UnitEnemyObject> listEnemyHit = new List<UnitEnemyObject>();
             var listEnemy = SpawnEnemyManager.ins.GetEnemyAlive();
             for (int i = 0; i < listEnemy.Count; i++)
             {
@@ -1474,13 +1474,13 @@ namespace BRITEVEX.Battle
                     var hitDamage = crit ? damage + damage * 0.4f : damage;
                     if (listEnemy[i].TakeDamage(hitDamage, crit, enemyTakeDown.Contains(listEnemy[i]), false))
                     {
-                        index++;
+                        multiKill++;
                     }
                     // enemyTakeDown only ever holds the last enemy hit. The flag passed to
                     // TakeDamage is therefore true only when the same enemy is hit again in a row.
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(listEnemy[i]);
-                    ls.Add(listEnemy[i]);
+                    listEnemyHit.Add(listEnemy[i]);
                 }
             }
 
@@ -1493,9 +1493,9 @@ namespace BRITEVEX.Battle
                 foreach (var target in targets)
                 {
                     bool alreadyHit = false;
-                    for (int i = 0; i < ls.Count; i++)
+                    for (int i = 0; i < listEnemyHit.Count; i++)
                     {
-                        if (ls[i] == target.GetComponent<UnitEnemyObject>())
+                        if (listEnemyHit[i] == target.GetComponent<UnitEnemyObject>())
                         {
                             alreadyHit = true;
                             break;
@@ -1510,16 +1510,16 @@ namespace BRITEVEX.Battle
                     var hitDamage = crit ? damage + damage * 0.4f : damage;
                     if (enemy.TakeDamage(hitDamage, crit, enemyTakeDown.Contains(enemy), false))
                     {
-                        index++;
+                        multiKill++;
                     }
                     enemyTakeDown.Clear();
                     enemyTakeDown.Add(enemy);
                 }
 
             }
-            if (index > countKillOneHit)
+            if (multiKill > countKillOneHit)
             {
-                countKillOneHit = index;
+                countKillOneHit = multiKill;
             }
 
 
@@ -1529,10 +1529,10 @@ namespace BRITEVEX.Battle
                 return;
             }
 
-            var target1 = Physics2D.OverlapBox(SwordPostion, new Vector2(x, y), 0f, LayerMask.GetMask("AdsNative"));
-            if (target1 != null)
+            var adsNative = Physics2D.OverlapBox(SwordPostion, new Vector2(x, y), 0f, LayerMask.GetMask("AdsNative"));
+            if (adsNative != null)
             {
-                target1.GetComponent<NativeAdsScript>().OnOpen();
+                adsNative.GetComponent<NativeAdsScript>().OnOpen();
             }
 
 
