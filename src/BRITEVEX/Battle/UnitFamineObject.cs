@@ -305,7 +305,7 @@ namespace BRITEVEX.Battle
                         if (!knifeProjectiles[i].isChooseAttack)
                         {
                             float min = float.MaxValue;
-                            int x = 0;
+                            int nearest = 0;
                             for (int j = 0; j < enemyObjects.Count; j++)
                             {
                                 if (Vector2.Distance(knifeProjectiles[i].transform.position,
@@ -313,10 +313,10 @@ namespace BRITEVEX.Battle
                                 {
                                     min = Vector2.Distance(knifeProjectiles[i].transform.position,
                                         enemyObjects[j].transform.position);
-                                    x = j;
+                                    nearest = j;
                                 }
                             }
-                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyObjects[x].transform);
+                            knifeProjectiles[i].LauchAttack(damageWeapon2, enemyObjects[nearest].transform);
                         }
                     }
                     // The wait ends only once at least one enemy is alive.
@@ -498,7 +498,7 @@ namespace BRITEVEX.Battle
 
         public override void LauchAttack(float damage, float x, float y)
         {
-            int x2 = 0;
+            int multiKill = 0;
             List<UnitEnemyObject> listEnemy = new List<UnitEnemyObject>();
             List<UnitEnemyObject> enemyObjects = SpawnEnemyManager.ins.GetEnemyAlive();
 
@@ -546,7 +546,7 @@ namespace BRITEVEX.Battle
                     // taken down.
                     if (enemyObjects[j].TakeDamage(damageToTake, isCrit, enemyTakeDown.Contains(enemyObjects[j])))
                     {
-                        x2 += 1;
+                        multiKill += 1;
                     }
 
                     enemyTakeDown.Clear();
@@ -605,7 +605,7 @@ namespace BRITEVEX.Battle
                     }
                     if (monster.TakeDamage(damageToTake, isCrit, enemyTakeDown.Contains(monster)))
                     {
-                        x2 += 1;
+                        multiKill += 1;
                     }
                     i++;
                     enemyTakeDown.Clear();
@@ -614,19 +614,19 @@ namespace BRITEVEX.Battle
             }
 
             // Keeps the largest number of enemies hit by a single attack.
-            if (x2 > countKillOneHit)
+            if (multiKill > countKillOneHit)
             {
-                countKillOneHit = x2;
+                countKillOneHit = multiKill;
             }
 
             // When the box hits no enemy, it can open an ad object that lies in the same box.
             if (listEnemy2.Length == 0)
             {
 
-                Collider2D badee = Physics2D.OverlapBox(RopePostion, new Vector2(x, y), 0,
+                Collider2D adsNative = Physics2D.OverlapBox(RopePostion, new Vector2(x, y), 0,
                     LayerMask.GetMask("AdsNative"));
-                if (badee != null)
-                    badee.GetComponent<NativeAdsScript>().OnOpen();
+                if (adsNative != null)
+                    adsNative.GetComponent<NativeAdsScript>().OnOpen();
             }
         }
 
@@ -754,17 +754,17 @@ namespace BRITEVEX.Battle
                 if(!knifeProjectiles[0].isChooseAttack)
                 {
                     float min = float.MaxValue;
-                    int x = 0;
+                    int nearest = 0;
                     for (int i = 0; i < enemyObjects.Count; i++)
                     {
                         if (Vector2.Distance(knifeProjectiles[0].transform.position, enemyObjects[i].transform.position) < min)
                         {
                             min = Vector2.Distance(knifeProjectiles[0].transform.position, enemyObjects[i].transform.position);
-                            x = i;
+                            nearest = i;
                         }
                         for (int j = 0; j < knifeProjectiles.Count; j++)
                         {
-                            knifeProjectiles[j].LauchAttack(damageWeapon2, enemyObjects[x].transform);
+                            knifeProjectiles[j].LauchAttack(damageWeapon2, enemyObjects[nearest].transform);
                         }
                     }
                 }
