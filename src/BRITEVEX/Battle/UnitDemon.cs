@@ -308,12 +308,12 @@ namespace BRITEVEX.Battle
         {
             // A 0.5 by 1 box at the Combo3Demon bone, or at the unit's own position if that bone
             // is not set. Every collider on the Enemy layer is expected to have UnitEnemyObject.
-            Collider2D[] obj = Physics2D.OverlapBoxAll(Combo3, new Vector2(.5f, 1), 0, LayerMask.GetMask("Enemy"));
-            if (obj.Length > 0)
+            Collider2D[] targets = Physics2D.OverlapBoxAll(Combo3, new Vector2(.5f, 1), 0, LayerMask.GetMask("Enemy"));
+            if (targets.Length > 0)
             {
-                foreach (Collider2D i in obj)
+                foreach (Collider2D target in targets)
                 {
-                    i.GetComponent<UnitEnemyObject>().TakeDamage(DamageWeapon1 * 2);
+                    target.GetComponent<UnitEnemyObject>().TakeDamage(DamageWeapon1 * 2);
                 }
             }
         }

@@ -510,7 +510,7 @@ namespace BRITEVEX.Battle
                         continue;
                     }
 
-                    UnitEnemyObject collider = enemy.GetComponent<UnitEnemyObject>();
+                    UnitEnemyObject monster = enemy.GetComponent<UnitEnemyObject>();
 
                     bool isCrit = IsCrit();
                     float hitDamage = damage;
@@ -519,10 +519,10 @@ namespace BRITEVEX.Battle
                         hitDamage += (damage * 0.4f);
                     }
 
-                    if (collider.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(collider), false))
+                    if (monster.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(monster), false))
                         multiKill++;
                     enemyTakeDown.Clear();
-                    enemyTakeDown.Add(collider);
+                    enemyTakeDown.Add(monster);
                 }
             }
 
