@@ -208,8 +208,7 @@ namespace BRITEVEX.Battle
             if (isWaveActive)
             {
                 if (isStopDoAnyThing) return;
-                int c = toSpawn.Count;
-                if (c > 0)
+                if (toSpawn.Count > 0)
                 {
                     SpawnInfomation item = toSpawn[0];
                     // The next entry spawns once its own time plus a 0.25 s margin has passed

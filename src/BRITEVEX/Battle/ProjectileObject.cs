@@ -105,8 +105,7 @@ namespace BRITEVEX.Battle
             OnHitTarget = onHit;
             OnHitTarget2 = onhit2;
             isCheckGround = true;
-            var forceX = transform.localScale.x > 0 ? -x : x;
-            rigid.AddForce(new Vector2(forceX, y));
+            rigid.AddForce(new Vector2(transform.localScale.x > 0 ? -x : x, y));
 
 
         }

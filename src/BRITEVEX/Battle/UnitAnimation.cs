@@ -41,8 +41,7 @@ namespace BRITEVEX.Battle
                 {
                     // Unlike the other bone properties, a missing bone here returns null without
                     // logging an error.
-                    var bone = skeletonAnimator.skeleton.FindBone("dau");
-                    return bone;
+                    return skeletonAnimator.skeleton.FindBone("dau");
                 }
                 return null;
             }
