@@ -1,3 +1,4 @@
+using BRITEVEX.Contans;
 using Spine.Unity;
 using UnityEngine;
 
@@ -84,16 +85,16 @@ namespace BRITEVEX.Battle
             {
                 if (rigid.velocity.y > 0)
                 {
-                    rigid.gravityScale = 2f;
+                    rigid.gravityScale = CONSTANTS.normalGravity;
                 }
                 else
                 {
-                    rigid.gravityScale = 4f;
+                    rigid.gravityScale = CONSTANTS.hightGravity;
                 }
             }
             else
             {
-                rigid.gravityScale = 1f;
+                rigid.gravityScale = CONSTANTS.lowGravity;
             }
             timeToAttack += Time.deltaTime;
             timeSkill1 += Time.deltaTime;

@@ -141,16 +141,16 @@ namespace BRITEVEX.Battle
             {
                 if (rigid.velocity.y > 0)
                 {
-                    rigid.gravityScale = 2;
+                    rigid.gravityScale = CONSTANTS.normalGravity;
                 }
                 else
                 {
-                    rigid.gravityScale = 4;
+                    rigid.gravityScale = CONSTANTS.hightGravity;
                 }
             }
             else
             {
-                rigid.gravityScale = 1;
+                rigid.gravityScale = CONSTANTS.lowGravity;
             }
 
             timeToAttack += Time.deltaTime;

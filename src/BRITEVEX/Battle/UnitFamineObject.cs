@@ -166,16 +166,16 @@ namespace BRITEVEX.Battle
                 {
                     // Gravity is lighter while rising and heavier while falling, so jumps peak
                     // slowly and land fast.
-                    rigid.gravityScale = 2;
+                    rigid.gravityScale = CONSTANTS.normalGravity;
                 }
                 else
                 {
-                    rigid.gravityScale = 4;
+                    rigid.gravityScale = CONSTANTS.hightGravity;
                 }
             }
             else
             {
-                rigid.gravityScale = 1;
+                rigid.gravityScale = CONSTANTS.lowGravity;
             }
 
             timeToAttack += Time.deltaTime;

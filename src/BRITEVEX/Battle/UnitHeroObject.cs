@@ -685,16 +685,16 @@ namespace BRITEVEX.Battle
                 // descent faster than the ascent.
                 if (rigid.velocity.y > 0)
                 {
-                    rigid.gravityScale = 2;
+                    rigid.gravityScale = CONSTANTS.normalGravity;
                 }
                 else
                 {
-                    rigid.gravityScale = 4;
+                    rigid.gravityScale = CONSTANTS.hightGravity;
                 }
             }
             else
             {
-                rigid.gravityScale = 1f;
+                rigid.gravityScale = CONSTANTS.lowGravity;
             }
 
             //InputController
