@@ -85,11 +85,11 @@ namespace BRITEVEX.Battle
             // The starting height depends on the hero. Hero 0 stands lower than all others.
             if(indexHero == 0)
             {
-                heroPlayer.transform.position = new Vector3(0f, -1.32f, 0f);
+                heroPlayer.transform.position = new Vector3(0f, HERO_Y_WAR, 0f);
             }
             else
             {
-                heroPlayer.transform.position = new Vector3(0f, 3.92f, 0f);
+                heroPlayer.transform.position = new Vector3(0f, HERO_Y_OTHER, 0f);
             }
             
 

@@ -28,8 +28,8 @@ namespace BRITEVEX.Battle
         private const int HEALTH_ITEM = 10;
         private const int HEALTH_BOOSTER = 20;
         private const float TIME_SHOW_WIN = 2f;
-        private const float HERO_Y_WAR = -1.32f;
-        private const float HERO_Y_OTHER = 3.92f;
+        protected const float HERO_Y_WAR = -1.32f;
+        protected const float HERO_Y_OTHER = 3.92f;
 
         private static readonly int[] PercentSpawnNormal = new int[]
         {
