@@ -85,11 +85,11 @@ namespace BRITEVEX.Battle
             // The starting height depends on the hero. Hero 0 stands lower than all others.
             if(indexHero == 0)
             {
-                heroPlayer.transform.position = new Vector3(0f, -1.32f, 0f);
+                heroPlayer.transform.position = new Vector3(0f, HERO_Y_WAR, 0f);
             }
             else
             {
-                heroPlayer.transform.position = new Vector3(0f, 3.92f, 0f);
+                heroPlayer.transform.position = new Vector3(0f, HERO_Y_OTHER, 0f);
             }
             
 
@@ -208,8 +208,7 @@ namespace BRITEVEX.Battle
             if (isWaveActive)
             {
                 if (isStopDoAnyThing) return;
-                int c = toSpawn.Count;
-                if (c > 0)
+                if (toSpawn.Count > 0)
                 {
                     SpawnInfomation item = toSpawn[0];
                     // The next entry spawns once its own time plus a 0.25 s margin has passed

@@ -1,3 +1,4 @@
+using BRITEVEX.Contans;
 using Spine.Unity;
 using UnityEngine;
 
@@ -84,16 +85,16 @@ namespace BRITEVEX.Battle
             {
                 if (rigid.velocity.y > 0)
                 {
-                    rigid.gravityScale = 2f;
+                    rigid.gravityScale = CONSTANTS.normalGravity;
                 }
                 else
                 {
-                    rigid.gravityScale = 4f;
+                    rigid.gravityScale = CONSTANTS.hightGravity;
                 }
             }
             else
             {
-                rigid.gravityScale = 1f;
+                rigid.gravityScale = CONSTANTS.lowGravity;
             }
             timeToAttack += Time.deltaTime;
             timeSkill1 += Time.deltaTime;
@@ -308,12 +309,12 @@ namespace BRITEVEX.Battle
         {
             // A 0.5 by 1 box at the Combo3Demon bone, or at the unit's own position if that bone
             // is not set. Every collider on the Enemy layer is expected to have UnitEnemyObject.
-            Collider2D[] obj = Physics2D.OverlapBoxAll(Combo3, new Vector2(.5f, 1), 0, LayerMask.GetMask("Enemy"));
-            if (obj.Length > 0)
+            Collider2D[] targets = Physics2D.OverlapBoxAll(Combo3, new Vector2(.5f, 1), 0, LayerMask.GetMask("Enemy"));
+            if (targets.Length > 0)
             {
-                foreach (Collider2D i in obj)
+                foreach (Collider2D target in targets)
                 {
-                    i.GetComponent<UnitEnemyObject>().TakeDamage(DamageWeapon1 * 2);
+                    target.GetComponent<UnitEnemyObject>().TakeDamage(DamageWeapon1 * 2);
                 }
             }
         }

@@ -141,16 +141,16 @@ namespace BRITEVEX.Battle
             {
                 if (rigid.velocity.y > 0)
                 {
-                    rigid.gravityScale = 2;
+                    rigid.gravityScale = CONSTANTS.normalGravity;
                 }
                 else
                 {
-                    rigid.gravityScale = 4;
+                    rigid.gravityScale = CONSTANTS.hightGravity;
                 }
             }
             else
             {
-                rigid.gravityScale = 1;
+                rigid.gravityScale = CONSTANTS.lowGravity;
             }
 
             timeToAttack += Time.deltaTime;
@@ -510,7 +510,7 @@ namespace BRITEVEX.Battle
                         continue;
                     }
 
-                    UnitEnemyObject collider = enemy.GetComponent<UnitEnemyObject>();
+                    UnitEnemyObject monster = enemy.GetComponent<UnitEnemyObject>();
 
                     bool isCrit = IsCrit();
                     float hitDamage = damage;
@@ -519,10 +519,10 @@ namespace BRITEVEX.Battle
                         hitDamage += (damage * 0.4f);
                     }
 
-                    if (collider.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(collider), false))
+                    if (monster.TakeDamage(hitDamage, isCrit, enemyTakeDown.Contains(monster), false))
                         multiKill++;
                     enemyTakeDown.Clear();
-                    enemyTakeDown.Add(collider);
+                    enemyTakeDown.Add(monster);
                 }
             }
 
