@@ -76,17 +76,17 @@ namespace BRITEVEX.UI.Map
         /// </summary>
         private string CheckDiff()
         {
-            string mot = string.Empty;
+            string modeName = string.Empty;
             if (diff == CONSTANTS.Difficulty.Hard)
             {
-                mot = "normal";
+                modeName = "normal";
             }
             else
             {
-                mot = "hard";
+                modeName = "hard";
             }
 
-            return mot;
+            return modeName;
         }
     }
 }
