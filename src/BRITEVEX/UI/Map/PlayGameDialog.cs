@@ -92,12 +92,12 @@ namespace BRITEVEX.UI.Map
             LoadingPanel.ins.LoadLevel("Battle");
             // Fixed size of 6 matches the six booster slots. If more than six circles are
             // assigned, the loop below would index past this array.
-            bool[] a = new bool[6];
+            bool[] boosterCanUse = new bool[6];
             for (int i = 0; i < circles.Length; i++)
             {
                 if (circles[i].activeInHierarchy)
                 {
-                    a[i] = true;
+                    boosterCanUse[i] = true;
                     // Slots 0 and 1 are passed to the battle as usable, but their stored counts
                     // are not reduced here. Only slots 2 to 5 are consumed on play.
                     if (i != 0 && i != 1)
@@ -108,7 +108,7 @@ namespace BRITEVEX.UI.Map
             }
             // The battle reads boosterCanUse by slot index, so position i must stay aligned with
             // circles[i] and CountBooster[i].
-            LevelManager.ins.boosterCanUse = a;
+            LevelManager.ins.boosterCanUse = boosterCanUse;
             // Clears the dialog stack so no map dialog stays queued once the battle scene loads.
             UISystemManager.Dialogs.Clear();
 
