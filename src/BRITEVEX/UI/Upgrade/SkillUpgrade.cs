@@ -110,12 +110,12 @@ namespace BRITEVEX.UI.Upgrade
         }
 
         /// <summary>
-        /// Moves the selection highlight to skill a (1-based), switching off the one that was lit.
+        /// Moves the selection highlight to skill numberSkill (1-based), switching off the one that was lit.
         /// </summary>
-        private void OpenCircle(int a)
+        private void OpenCircle(int numberSkill)
         {
             objLight.SetActive(false);
-            objLight = itemSkills[a - 1].Click();
+            objLight = itemSkills[numberSkill - 1].Click();
         }
 
         /// <summary>
@@ -130,47 +130,47 @@ namespace BRITEVEX.UI.Upgrade
             skillNameText.text = Perloader.ins.skillInfomations[numberSkill - 1].NameSkill;
             skillImg.sprite = spirteSkill[numberSkill - 1];
 
-            // Despite its name, heroID holds the skill's current level (0..5), not a hero.
-            int heroID = 0;
+            // skillLevel holds the skill's current level (0..5).
+            int skillLevel = 0;
             if(Perloader.ins.indexHero == 0)
             {
-                heroID = Perloader.ins.SkillLevel[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
                 // Subtracting 17 maps the shared number to the hero 1 array. Skill 18 reads
                 // SkillLevelHero2[0].
-                heroID = Perloader.ins.SkillLevelHero2[numberSkill - 1 - 17];
+                skillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1 - 17];
             }
 
             // The level is shown out of a fixed cap of 5, matching the >= 5 maximum check below.
-            levelText.text = heroID + "/5";
+            levelText.text = skillLevel + "/5";
 
-            if (heroID >= 5)
+            if (skillLevel >= 5)
             {
                 MaxSkill(true);
-                // At max level the last entry, ValueSkill[4], is shown. Index heroID - 1 is used
+                // At max level the last entry, ValueSkill[4], is shown. Index skillLevel - 1 is used
                 // because ValueSkill[5] would be past the end.
-                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[heroID - 1] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
+                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[skillLevel - 1] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
             }
             else
             {
                 // Level 0 means not yet unlocked: the cost is paid in skill points (icon 1).
                 // Higher levels are paid in gems (icon 0). The cost index is the current level, so
                 // CostSkill needs at least 5 entries.
-                if (heroID == 0)
+                if (skillLevel == 0)
                 {
-                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[heroID].ToString();
+                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel].ToString();
                     gemOrCheckPoint.sprite = spriteGemOrCP[1];
                 }
                 else
                 {
-                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[heroID].ToString();
+                    costText.text = Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel].ToString();
                     gemOrCheckPoint.sprite = spriteGemOrCP[0];
                 }
                 // Shows the value the next level would give. At level 2 this is ValueSkill[2], the
                 // third level's value.
-                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[heroID] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
+                desText.text = "+ " + Perloader.ins.skillInfomations[numberSkill - 1].ValueSkill[skillLevel] + Perloader.ins.skillInfomations[numberSkill - 1].DesSkill;
                 MaxSkill(false);
 
                 
@@ -1439,21 +1439,21 @@ namespace BRITEVEX.UI.Upgrade
                 grButtonBuy.interactable = false;
                 Debug.Log("Test inter button");
             }
-            int heroID = 0;
+            int skillLevel = 0;
             if (Perloader.ins.indexHero == 0)
             {
-                heroID = Perloader.ins.SkillLevel[numberSkill - 1];
+                skillLevel = Perloader.ins.SkillLevel[numberSkill - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
-                heroID = Perloader.ins.SkillLevelHero2[numberSkill - 1 - 17];
+                skillLevel = Perloader.ins.SkillLevelHero2[numberSkill - 1 - 17];
             }
             if (itemSkills[numberSkill - 1].isUnLock)
             {
-                if (heroID <= 0)
+                if (skillLevel <= 0)
                 {
                     // The first unlock is compared with SkillPoint using CostSkill[0].
-                    if (Perloader.ins.SkillPoint >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[heroID])
+                    if (Perloader.ins.SkillPoint >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel])
                     {
                         grButtonBuy.alpha = 1f;
                         grButtonBuy.interactable = true;
@@ -1468,7 +1468,7 @@ namespace BRITEVEX.UI.Upgrade
                 {
                     // Upgrades use Gem, with CostSkill indexed by the current level. Level 2 costs
                     // CostSkill[2].
-                    if (Perloader.ins.Gem >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[heroID])
+                    if (Perloader.ins.Gem >= Perloader.ins.skillInfomations[numberSkill - 1].CostSkill[skillLevel])
                     {
                         grButtonBuy.alpha = 1f;
                         grButtonBuy.interactable = true;
@@ -1489,16 +1489,16 @@ namespace BRITEVEX.UI.Upgrade
         /// </summary>
         public void UnlockOrUp()
         {
-            int heroID = 0;
+            int skillLevel = 0;
             if (Perloader.ins.indexHero == 0)
             {
-                heroID = Perloader.ins.SkillLevel[skillWantUnlockOrUp - 1];
+                skillLevel = Perloader.ins.SkillLevel[skillWantUnlockOrUp - 1];
             }
             else if (Perloader.ins.indexHero == 1)
             {
-                heroID = Perloader.ins.SkillLevelHero2[skillWantUnlockOrUp - 1 - 17];
+                skillLevel = Perloader.ins.SkillLevelHero2[skillWantUnlockOrUp - 1 - 17];
             }
-            if (heroID > 0)
+            if (skillLevel > 0)
             {
                 // The price is read back from the on-screen cost text, so costText must hold a
                 // plain integer written by SetSkill, or Parse throws.
