@@ -148,9 +148,9 @@ namespace BRITEVEX.UI.Upgrade
             // Player level is 1-based: level 1 reads NameLevel[0] and ExpLevel[0]; the last rank (19),
             // which has no bound of its own, reads the last bound.
             levelTxt.text = CONSTANTS.NameLevel[Perloader.ins.level - 1];
-            // Both operands are cast to float so the bar fills in fractions; 50 exp of a 200
+            // The exp is cast to float so the bar fills in fractions; 50 exp of a 200
             // requirement gives 0.25.
-            sliderExp.value = (float)Perloader.ins.Exp / (float) CONSTANTS.ExpLevel[Mathf.Min(Perloader.ins.level, CONSTANTS.ExpLevel.Length) - 1]  ;
+            sliderExp.value = (float)Perloader.ins.Exp / CONSTANTS.ExpLevel[Mathf.Min(Perloader.ins.level, CONSTANTS.ExpLevel.Length) - 1]  ;
             if (Perloader.ins.indexHero == 0)
             {
                 // Attack bar is the sum of both weapons' current damage over the sum at max level.
