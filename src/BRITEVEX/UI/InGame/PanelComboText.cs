@@ -27,7 +27,7 @@ namespace BRITEVEX.UI.InGame
             {
                 // E.g. 47 gives tens digit 4 in img1 and units digit 7 in img2; below 10 img1 is
                 // hidden.
-                int number2 = score % 10;
+                int unitsDigit = score % 10;
                 score /= 10;
                 if (score > 0)
                 {
@@ -41,7 +41,7 @@ namespace BRITEVEX.UI.InGame
                 {
                     img1.enabled = false;
                 }
-                img2.sprite = comboTextSprires[number2];
+                img2.sprite = comboTextSprires[unitsDigit];
             }
             gameObject.SetActive(true);
         }
