@@ -23,7 +23,7 @@ namespace BRITEVEX.UI.DailyQuest
         public GameObject chooseObj;
         private BRITEVEX.DailyQuest.TypeBonusDailyQuest types;
         private int numberBonusGoldorGem;
-        private int numberExp1;
+        private int numberExp;
 
         void Start()
         {
@@ -68,7 +68,7 @@ namespace BRITEVEX.UI.DailyQuest
             }
             types = type;
             numberBonusGoldorGem = numberbonus;
-            numberExp1 = numberexp;
+            numberExp = numberexp;
 
             callbackOnClick = callback;
         }
@@ -92,8 +92,8 @@ namespace BRITEVEX.UI.DailyQuest
                 Perloader.ins.Gem += numberBonusGoldorGem;
 
             }
-            Perloader.ins.Exp += numberExp1;
-            Perloader.ins.ExpAll += numberExp1;
+            Perloader.ins.Exp += numberExp;
+            Perloader.ins.ExpAll += numberExp;
             // Counter 26 counts claims and is capped at 5. The callback fires only while that
             // counter is still under the cap.
             if (DailyQuestManager.ins.valueReallyDialyQuest[26] < 5)
