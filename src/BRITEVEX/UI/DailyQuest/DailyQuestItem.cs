@@ -38,7 +38,7 @@ namespace BRITEVEX.UI.DailyQuest
         public void SetDailyQuestItem(int index, string des, int maxvalue, TypeBonusDailyQuest type, int numberbonus, int numberexp, CallBackOnClick callback = null)
         {
             descriptionTxt.text = des;
-            sliderValue.value = (float)DailyQuestManager.ins.valueReallyDialyQuest[index] / (float)maxvalue;
+            sliderValue.value = (float)DailyQuestManager.ins.valueReallyDialyQuest[index] / maxvalue;
             percentValueTxt.text = sliderValue.value * 100 + "%";
             if (type == TypeBonusDailyQuest.GOLD)
             {

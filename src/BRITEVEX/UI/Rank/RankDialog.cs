@@ -81,7 +81,7 @@ namespace BRITEVEX.UI.Rank
 			currentLevel.text = Perloader.ins.Exp.ToString();
 			// The top rank has no bound of its own in ExpLevel; it shows the last one.
 			nextLevel.text = Contans.CONSTANTS.ExpLevel[Mathf.Min(Perloader.ins.level, Contans.CONSTANTS.ExpLevel.Length) - 1].ToString();
-			sliderExp.value = (float)Perloader.ins.Exp / (float)Contans.CONSTANTS.ExpLevel[Mathf.Min(Perloader.ins.level, Contans.CONSTANTS.ExpLevel.Length) - 1];
+			sliderExp.value = (float)Perloader.ins.Exp / Contans.CONSTANTS.ExpLevel[Mathf.Min(Perloader.ins.level, Contans.CONSTANTS.ExpLevel.Length) - 1];
 			// Index 18 is the top rank, whose first reward is gems instead of experience, matching
 			// the gem branch in OnClaim.
 			if (number == 18)

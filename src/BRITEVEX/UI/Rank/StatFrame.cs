@@ -39,7 +39,7 @@ namespace BRITEVEX.UI.Rank
             this.nameText.text = Perloader.ins.Name;
             // Fill fraction is current experience over the level's threshold, e.g. Exp 150 with
             // ExpLevel 300 gives a slider value of 0.5.
-            this.sliderExp.value = ( ( float )Perloader.ins.Exp / ( float ) Contans.CONSTANTS.ExpLevel[ Mathf.Min( Perloader.ins.level, Contans.CONSTANTS.ExpLevel.Length ) - 1 ] );
+            this.sliderExp.value = ( ( float )Perloader.ins.Exp / Contans.CONSTANTS.ExpLevel[ Mathf.Min( Perloader.ins.level, Contans.CONSTANTS.ExpLevel.Length ) - 1 ] );
             this.nextLevel.text = Contans.CONSTANTS.ExpLevel[ Mathf.Min( Perloader.ins.level, Contans.CONSTANTS.ExpLevel.Length ) - 1 ].ToString();
             this.rankText.text = Contans.CONSTANTS.NameLevel[ Perloader.ins.level - 1 ];
             // Entry 10 of valueReallyAchievement is shown as games won and entry 9 is the divisor
@@ -51,7 +51,7 @@ namespace BRITEVEX.UI.Rank
             if ( AchievementManager.ins.valueReallyAchievement[ 10 ] != 0 && AchievementManager.ins.valueReallyAchievement[ 9 ] != 0 )
             {
                 // The float result is printed unrounded, e.g. 1 win of 3 games shows as 33.33333%.
-                this.winPerText.text = (float) AchievementManager.ins.valueReallyAchievement[ 10 ] / (float)AchievementManager.ins.valueReallyAchievement[ 9 ] * 100 + "%";
+                this.winPerText.text = (float) AchievementManager.ins.valueReallyAchievement[ 10 ] / AchievementManager.ins.valueReallyAchievement[ 9 ] * 100 + "%";
             }
             else
             {
