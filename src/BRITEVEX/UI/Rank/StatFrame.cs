@@ -63,20 +63,20 @@ namespace BRITEVEX.UI.Rank
 
             // Stars per mission come from its stored value: 1 gives one star, 2 or 3 give two, 4
             // gives three, and any other value gives none.
-            var sum = 0;
+            var starsWorld1 = 0;
             for ( var i = 0; i < Perloader.ins.World1Mission_Normal.Length; i++ )
             {
                 if ( Perloader.ins.World1Mission_Normal[ i ] == 1 )
                 {
-                    sum += 1;
+                    starsWorld1 += 1;
                 }
                 else if ( Perloader.ins.World1Mission_Normal[ i ] == 2 || Perloader.ins.World1Mission_Normal[ i ] == 3 )
                 {
-                    sum += 2;
+                    starsWorld1 += 2;
                 }
                 else if ( Perloader.ins.World1Mission_Normal[ i ] == 4 )
                 {
-                    sum += 3;
+                    starsWorld1 += 3;
                 }
             }
 
@@ -84,15 +84,15 @@ namespace BRITEVEX.UI.Rank
             {
                 if ( Perloader.ins.World1Mission_Hard[ i ] == 1 )
                 {
-                    sum += 1;
+                    starsWorld1 += 1;
                 }
                 else if ( Perloader.ins.World1Mission_Hard[ i ] == 2 || Perloader.ins.World1Mission_Hard[ i ] == 3 )
                 {
-                    sum += 2;
+                    starsWorld1 += 2;
                 }
                 else if ( Perloader.ins.World1Mission_Hard[ i ] == 4 )
                 {
-                    sum += 3;
+                    starsWorld1 += 3;
                 }
             }
 
@@ -100,33 +100,33 @@ namespace BRITEVEX.UI.Rank
             {
                 if ( Perloader.ins.World1Mission_Crazy[ i ] == 1 )
                 {
-                    sum += 1;
+                    starsWorld1 += 1;
                 }
                 else if ( Perloader.ins.World1Mission_Crazy[ i ] == 2 || Perloader.ins.World1Mission_Crazy[ i ] == 3 )
                 {
-                    sum += 2;
+                    starsWorld1 += 2;
                 }
                 else if ( Perloader.ins.World1Mission_Crazy[ i ] == 4 )
                 {
-                    sum += 3;
+                    starsWorld1 += 3;
                 }
             }
             
             // World 2 uses the same star mapping over its three difficulty arrays.
-            var sum2 = 0;
+            var starsWorld2 = 0;
             for ( var i = 0; i < Perloader.ins.World2Mission_Normal.Length; i++ )
             {
                 if ( Perloader.ins.World2Mission_Normal[ i ] == 1 )
                 {
-                    sum2 += 1;
+                    starsWorld2 += 1;
                 }
                 else if ( Perloader.ins.World2Mission_Normal[ i ] == 2 || Perloader.ins.World2Mission_Normal[ i ] == 3 )
                 {
-                    sum2 += 2;
+                    starsWorld2 += 2;
                 }
                 else if ( Perloader.ins.World2Mission_Normal[ i ] == 4 )
                 {
-                    sum2 += 3;
+                    starsWorld2 += 3;
                 }
             }
 
@@ -134,15 +134,15 @@ namespace BRITEVEX.UI.Rank
             {
                 if ( Perloader.ins.World2Mission_Hard[ i ] == 1 )
                 {
-                    sum2 += 1;
+                    starsWorld2 += 1;
                 }
                 else if ( Perloader.ins.World2Mission_Hard[ i ] == 2 || Perloader.ins.World2Mission_Hard[ i ] == 3 )
                 {
-                    sum2 += 2;
+                    starsWorld2 += 2;
                 }
                 else if ( Perloader.ins.World2Mission_Hard[ i ] == 4 )
                 {
-                    sum2 += 3;
+                    starsWorld2 += 3;
                 }
             }
 
@@ -150,33 +150,33 @@ namespace BRITEVEX.UI.Rank
             {
                 if ( Perloader.ins.World2Mission_Crazy[ i ] == 1 )
                 {
-                    sum2 += 1;
+                    starsWorld2 += 1;
                 }
                 else if ( Perloader.ins.World2Mission_Crazy[ i ] == 2 || Perloader.ins.World2Mission_Crazy[ i ] == 3 )
                 {
-                    sum2 += 2;
+                    starsWorld2 += 2;
                 }
                 else if ( Perloader.ins.World2Mission_Crazy[ i ] == 4 )
                 {
-                    sum2 += 3;
+                    starsWorld2 += 3;
                 }
             }
             
             // World 3 uses the same star mapping over its three difficulty arrays.
-            var sum3 = 0;
+            var starsWorld3 = 0;
             for ( var i = 0; i < Perloader.ins.World3Mission_Normal.Length; i++ )
             {
                 if ( Perloader.ins.World3Mission_Normal[ i ] == 1 )
                 {
-                    sum3 += 1;
+                    starsWorld3 += 1;
                 }
                 else if ( Perloader.ins.World3Mission_Normal[ i ] == 2 || Perloader.ins.World3Mission_Normal[ i ] == 3 )
                 {
-                    sum3 += 2;
+                    starsWorld3 += 2;
                 }
                 else if ( Perloader.ins.World3Mission_Normal[ i ] == 4 )
                 {
-                    sum3 += 3;
+                    starsWorld3 += 3;
                 }
             }
 
@@ -184,15 +184,15 @@ namespace BRITEVEX.UI.Rank
             {
                 if ( Perloader.ins.World3Mission_Hard[ i ] == 1 )
                 {
-                    sum3 += 1;
+                    starsWorld3 += 1;
                 }
                 else if ( Perloader.ins.World3Mission_Hard[ i ] == 2 || Perloader.ins.World3Mission_Hard[ i ] == 3 )
                 {
-                    sum3 += 2;
+                    starsWorld3 += 2;
                 }
                 else if ( Perloader.ins.World3Mission_Hard[ i ] == 4 )
                 {
-                    sum3 += 3;
+                    starsWorld3 += 3;
                 }
             }
 
@@ -200,24 +200,24 @@ namespace BRITEVEX.UI.Rank
             {
                 if ( Perloader.ins.World3Mission_Crazy[ i ] == 1 )
                 {
-                    sum3 += 1;
+                    starsWorld3 += 1;
                 }
                 else if ( Perloader.ins.World3Mission_Crazy[ i ] == 2 || Perloader.ins.World3Mission_Crazy[ i ] == 3 )
                 {
-                    sum3 += 2;
+                    starsWorld3 += 2;
                 }
                 else if ( Perloader.ins.World3Mission_Crazy[ i ] == 4 )
                 {
-                    sum3 += 3;
+                    starsWorld3 += 3;
                 }
             }
             
             // The total of 90 is fixed text and is not derived from the array lengths.
-            textStarWorld1.text = sum + "/90";
+            textStarWorld1.text = starsWorld1 + "/90";
 
-            textStarWorld2.text = sum2 + "/90";
+            textStarWorld2.text = starsWorld2 + "/90";
 
-            textStarWorld3.text = sum3 + "/90";
+            textStarWorld3.text = starsWorld3 + "/90";
             // The listener from an earlier call is removed first, so one click runs OpenAchievement
             // once.
             btnAchievement.onClick.RemoveListener( this.OpenAchievement );
