@@ -24,7 +24,7 @@ namespace BRITEVEX.UI.LeaderBoardDialog
             if (loaded) { return; }
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {
-                GetListExp();
+                GetListCoin();
                 panelLoading.SetActive(true);
                 // loaded is set before the fetch finishes; a failed fetch clears it, so Show
                 // retries.
@@ -36,7 +36,7 @@ namespace BRITEVEX.UI.LeaderBoardDialog
         public void Show()
         {
             if(loaded==false && Application.internetReachability != NetworkReachability.NotReachable)
-            {   GetListExp();
+            {   GetListCoin();
                 panelLoading.SetActive(true);
                 loaded=true;
                 textNeedInternet.gameObject.SetActive(false);
@@ -68,7 +68,7 @@ namespace BRITEVEX.UI.LeaderBoardDialog
             return cellView;
         }
 
-        public void GetListExp()
+        public void GetListCoin()
         {
             Debug.Log("test leaderboard");
             _data = new List<CoinLeaderBoardContainer>();
