@@ -22,7 +22,7 @@ namespace BRITEVEX.UI.TouramentDiaLog
             {
                 if (Application.internetReachability != NetworkReachability.NotReachable)
                 {
-                    GetListExp();
+                    GetListTour();
                     panelLoading.SetActive(true);
                     loaded = true;
                     textNeedInternet.gameObject.SetActive(false);
@@ -70,12 +70,12 @@ namespace BRITEVEX.UI.TouramentDiaLog
         }
 
         #endregion
-        public void GetListExp()
+        public void GetListTour()
         {
             _data = new List<TouramentLeaderBoardContainer>();
-            Firebase.Database.DatabaseReference weaponListRef = FirebaseDatabase.DefaultInstance.GetReference("Tour");
+            Firebase.Database.DatabaseReference reference = FirebaseDatabase.DefaultInstance.GetReference("Tour");
 
-            weaponListRef.RunTransaction(mutableData =>
+            reference.RunTransaction(mutableData =>
             {
                 // The database may run this more than once, so each run starts the list afresh.
                 _data.Clear();
