@@ -106,9 +106,9 @@ namespace BRITEVEX.UI.Shop
         /// Opens a tab from code: 0 packages, 1 investment, 2 gems, 3 tournament; other values
         /// change nothing.
         /// </summary>
-        public void SetToggle(int a)
+        public void SetToggle(int tab)
         {
-            if (a == 0)
+            if (tab == 0)
             {
                 // Frames are set directly too, because setting isOn on a toggle that is already on
                 // does not raise onValueChanged.
@@ -118,7 +118,7 @@ namespace BRITEVEX.UI.Shop
                 frameGem.SetActive(false);
                 frameTourament.SetActive(false);
             }
-            else if (a == 1)
+            else if (tab == 1)
             {
                 toogleInvestment.isOn = true;
                 framePackage.SetActive(false);
@@ -126,7 +126,7 @@ namespace BRITEVEX.UI.Shop
                 frameGem.SetActive(false);
                 frameTourament.SetActive(false);
             }
-            else if (a == 2)
+            else if (tab == 2)
             {
                 toogleGem.isOn = true;
                 framePackage.SetActive(false);
@@ -134,7 +134,7 @@ namespace BRITEVEX.UI.Shop
                 frameGem.SetActive(true);
                 frameTourament.SetActive(false);
             }
-            else if (a == 3)
+            else if (tab == 3)
             {
                 toogleTournament.isOn = true;
                 framePackage.SetActive(false);
