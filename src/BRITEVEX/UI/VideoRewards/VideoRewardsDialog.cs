@@ -68,11 +68,11 @@ namespace BRITEVEX.UI.VideoRewards
             // When no ad is ready nothing happens and no reward is granted.
             if (Advertisement.IsReady("rewardedVideo"))
             {
-                var op = new ShowOptions()
+                var options = new ShowOptions()
                 {
                     resultCallback = HandleAdResultWatchVideo
                 };
-                Advertisement.Show("rewardedVideo", op);
+                Advertisement.Show("rewardedVideo", options);
             }
         }
 
