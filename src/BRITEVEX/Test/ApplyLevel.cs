@@ -20,7 +20,7 @@ namespace BRITEVEX.Test
 
         public List<float> GetValue()
         {
-            List<float> hp = new List<float>();
+            List<float> values = new List<float>();
             for (int i = 0; i < inputs.Length; i++)
             {
                 float value;
@@ -32,9 +32,9 @@ namespace BRITEVEX.Test
                 {
                     value = float.Parse(inputs[i].text);
                 }
-                hp.Add(value);
+                values.Add(value);
             }
-            return hp;
+            return values;
         }
     }
 }
