@@ -35,10 +35,10 @@ namespace BRITEVEX.Test
 
             for (int i = 0; i < waves.Length; i++)
             {
-                List<EnemyWave> checkpoints = waves[i].GetValue();
-                for (int j = 0; j < checkpoints.Count; j++)
+                List<EnemyWave> enemyWaves = waves[i].GetValue();
+                for (int j = 0; j < enemyWaves.Count; j++)
                 {
-                    EnemyWave enemywave = checkpoints[j];
+                    EnemyWave enemywave = enemyWaves[j];
                     // The count is a float, so 2.5 spawns 3 enemies (k = 0, 1, 2).
                     for (int k = 0; k < enemywave.numberenemy; k++)
                     {
