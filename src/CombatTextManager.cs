@@ -57,7 +57,7 @@ public class CombatTextManager : MonoBehaviour {
     {
         CombatText combatText = SimplePool.Spawn(combatTextPertabsImage, pos, Quaternion.identity).GetComponent<CombatText>();
         combatText.gameObject.transform.SetParent(combatTextContainer.transform);
-        int hesoLess = 0;
+        int onesDigit = 0;
         if (score > 999){ score = 999; }
         if (combatText.number1 != null && combatText.number2 != null && combatText.number3 != null)
         {
@@ -66,7 +66,7 @@ public class CombatTextManager : MonoBehaviour {
             if (score < 100)
             {
                 combatText.number3.enabled = false;
-                hesoLess = score % 10;
+                onesDigit = score % 10;
                 score = score / 10;
                 combatText.calculator.sprite = calcuHero;
                 if (score > 0)
@@ -80,24 +80,24 @@ public class CombatTextManager : MonoBehaviour {
                     combatText.number1.sprite = numberSpritesHero[score];
                 }
                 else { combatText.number1.enabled = false; }
-                combatText.number2.sprite = numberSpritesHero[hesoLess];
+                combatText.number2.sprite = numberSpritesHero[onesDigit];
             }
             else
             {
-                // Three-digit layout: 305 gives heso7 = 3, heso8 = 0 and hesoLess = 5.
+                // Three-digit layout: 305 gives hundredsDigit = 3, tensDigit = 0 and onesDigit = 5.
                 combatText.number3.enabled = true;
-                int heso7 = score / 100;
-                int heso8 = score - (heso7 * 100);
-                hesoLess = heso8 % 10;
-                heso8 = heso8 / 10;
+                int hundredsDigit = score / 100;
+                int tensDigit = score - (hundredsDigit * 100);
+                onesDigit = tensDigit % 10;
+                tensDigit = tensDigit / 10;
                 combatText.calculator.sprite = calcuHero;
                 if (!combatText.number1.enabled)
                 {
                     combatText.number1.enabled = true;
                 }
-                combatText.number1.sprite = numberSpritesHero[heso7];
-                combatText.number2.sprite = numberSpritesHero[heso8];
-                combatText.number3.sprite = numberSpritesHero[hesoLess];
+                combatText.number1.sprite = numberSpritesHero[hundredsDigit];
+                combatText.number2.sprite = numberSpritesHero[tensDigit];
+                combatText.number3.sprite = numberSpritesHero[onesDigit];
             }
             combatText.duration = duration;
             combatText.transform.position = pos;
@@ -113,14 +113,14 @@ public class CombatTextManager : MonoBehaviour {
     {
         CombatText combatText = SimplePool.Spawn(combatTextPertabsImage, pos, Quaternion.identity).GetComponent<CombatText>();
         combatText.gameObject.transform.SetParent(combatTextContainer.transform);
-        int hesoLess = 0;
+        int onesDigit = 0;
         if (score > 999) { score = 999; }
         if (combatText.number1 != null && combatText.number2 != null && combatText.number3 != null)
         {
             if (score < 100)
             {
                 combatText.number3.enabled = false;
-                hesoLess = score % 10;
+                onesDigit = score % 10;
                 score = score / 10;
                 if(!isCrit)
                 {
@@ -134,7 +134,7 @@ public class CombatTextManager : MonoBehaviour {
                         combatText.number1.sprite = numberSpritesEnemy[score];
                     }
                     else { combatText.number1.enabled = false; }
-                    combatText.number2.sprite = numberSpritesEnemy[hesoLess];
+                    combatText.number2.sprite = numberSpritesEnemy[onesDigit];
                 }
                 else
                 {
@@ -148,17 +148,17 @@ public class CombatTextManager : MonoBehaviour {
                         combatText.number1.sprite = numberSpritesEnemyCrit[score];
                     }
                     else { combatText.number1.enabled = false; }
-                    combatText.number2.sprite = numberSpritesEnemyCrit[hesoLess];
+                    combatText.number2.sprite = numberSpritesEnemyCrit[onesDigit];
                     Debug.Log(score + "crit");
                 }
             }
             else
             {
                 combatText.number3.enabled = true;
-                int heso7 = score / 100;
-                int heso8 = score - (heso7 * 100);
-                hesoLess = heso8 % 10;
-                heso8 = heso8 / 10;
+                int hundredsDigit = score / 100;
+                int tensDigit = score - (hundredsDigit * 100);
+                onesDigit = tensDigit % 10;
+                tensDigit = tensDigit / 10;
                 if (!isCrit)
                 {
                     combatText.calculator.sprite = calcuEnemy;
@@ -166,9 +166,9 @@ public class CombatTextManager : MonoBehaviour {
                     {
                         combatText.number1.enabled = true;
                     }
-                    combatText.number1.sprite = numberSpritesEnemy[heso7];
-                    combatText.number2.sprite = numberSpritesEnemy[heso8];
-                    combatText.number3.sprite = numberSpritesEnemy[hesoLess];
+                    combatText.number1.sprite = numberSpritesEnemy[hundredsDigit];
+                    combatText.number2.sprite = numberSpritesEnemy[tensDigit];
+                    combatText.number3.sprite = numberSpritesEnemy[onesDigit];
                 }
                 else
                 {
@@ -177,9 +177,9 @@ public class CombatTextManager : MonoBehaviour {
                     {
                         combatText.number1.enabled = true;
                     }
-                    combatText.number1.sprite = numberSpritesEnemyCrit[heso7];
-                    combatText.number2.sprite = numberSpritesEnemyCrit[heso8];
-                    combatText.number3.sprite = numberSpritesEnemyCrit[hesoLess];
+                    combatText.number1.sprite = numberSpritesEnemyCrit[hundredsDigit];
+                    combatText.number2.sprite = numberSpritesEnemyCrit[tensDigit];
+                    combatText.number3.sprite = numberSpritesEnemyCrit[onesDigit];
                     Debug.Log(score + "crit");
                 }
             }
@@ -196,12 +196,12 @@ public class CombatTextManager : MonoBehaviour {
     {
         CombatText combatText = SimplePool.Spawn(combatTextGoldImage, pos, Quaternion.identity).GetComponent<CombatText>();
         combatText.gameObject.transform.SetParent(combatTextContainer.transform);
-        int hesoLess = 0;
+        int onesDigit = 0;
         if (combatText.number2 != null )
         {
-            hesoLess = score % 10;
+            onesDigit = score % 10;
             score = score / 10;
-            combatText.number2.sprite = numberSpritesGold[hesoLess];
+            combatText.number2.sprite = numberSpritesGold[onesDigit];
             combatText.duration = duration;
             combatText.transform.position = pos;
             combatText.motion = motion;
