@@ -10,8 +10,8 @@ public class LoadingPanel : MonoBehaviour {
     private bool isTap;
     [SerializeField] private TextMeshProUGUI tipsText;
     [SerializeField] private TextAsset assetTips;
-    string[] names;
-    int b;
+    string[] tips;
+    int lastTipIndex;
     // Start is called before the first frame update
     void Start()
     {
@@ -23,7 +23,7 @@ public class LoadingPanel : MonoBehaviour {
         {
             Destroy(gameObject);
         }
-        names = assetTips.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
+        tips = assetTips.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
 
     }
     
@@ -54,22 +54,22 @@ public class LoadingPanel : MonoBehaviour {
             }
         }
     }
-    public void LoadLevel(string sceneIndex)
+    public void LoadLevel(string sceneName)
     {
         isTap = true;
-        StartCoroutine(LoadAsync(sceneIndex));
+        StartCoroutine(LoadAsync(sceneName));
     }
-    IEnumerator LoadAsync(string sceneIndex)
+    IEnumerator LoadAsync(string sceneName)
     {
-        int randomNumber = Random.Range(0, names.Length - 2);
-        if (randomNumber == b)
+        int randomNumber = Random.Range(0, tips.Length - 2);
+        if (randomNumber == lastTipIndex)
         {
-            randomNumber = Random.Range(0, names.Length - 2);
+            randomNumber = Random.Range(0, tips.Length - 2);
         }
-        tipsText.text = names[randomNumber];
-        b = randomNumber;
+        tipsText.text = tips[randomNumber];
+        lastTipIndex = randomNumber;
         panel.SetActive(true);
-        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
+        AsyncOperation operation = SceneManager.LoadSceneAsync(sceneName);
 
         while (!operation.isDone)
         {
