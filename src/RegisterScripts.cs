@@ -22,11 +22,11 @@ public class RegisterScripts : MonoBehaviour
     {
         // Only CRLF line endings split the lists; a file saved with LF alone becomes a single
         // entry.
-        string[] lltSeparator = new string[] { "\r\n" };
+        string[] lineSeparator = new string[] { "\r\n" };
         // StringSplitOptions.None keeps empty entries, such as the one after a trailing line
         // break.
-        this.firstname = this.firstName.text.Split( lltSeparator, System.StringSplitOptions.None );
-        this.lastname = this.lastName.text.Split( lltSeparator, System.StringSplitOptions.None );
+        this.firstname = this.firstName.text.Split( lineSeparator, System.StringSplitOptions.None );
+        this.lastname = this.lastName.text.Split( lineSeparator, System.StringSplitOptions.None );
         btnRandom.onClick.AddListener( this.OnRandom );
         inputText.onValueChanged.AddListener( name => Perloader.ins.Name = name );
     }
