@@ -86,8 +86,8 @@ public static class Extensions
         /// </summary>
         public static string RemoveLineBreaks(string lines)
         {
-            string regex = string.Empty;
-            return lines.Replace("\r\n", regex).Replace("\r", regex).Replace("\n", regex);
+            string replacement = string.Empty;
+            return lines.Replace("\r\n", replacement).Replace("\r", replacement).Replace("\n", replacement);
         }
     }
 }
